@@ -1,0 +1,62 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace LorlaTor
+{
+	public static class StringExtensions
+	{
+		/// <summary>
+		/// Adds an ellipsis at the start when direction is true, otherwise at the end, removing one
+		/// character per pass until the text fits width.
+		/// </summary>
+		public static string Truncate(this string text, Font font, int width, bool direction)
+		{
+			int removedCount = 0;
+			bool truncated = false;
+			string truncatedText = text + "…";
+			SizeF size = MeasureString(truncatedText, font);
+			// Text that fits on the first measurement is returned unchanged, without an ellipsis.
+			while (size.Width > (float)width)
+			{
+				removedCount++;
+				// Throws rather than return just the ellipsis once every character would have to
+				// go; an empty text never enters the loop.
+				if (removedCount >= text.Length)
+				{
+					throw new IndexOutOfRangeException("The desired width of the string is too small to truncate to.");
+				}
+				truncated = true;
+				if (direction)
+				{
+					truncatedText = "…" + text.Substring(removedCount);
+				}
+				else
+				{
+					truncatedText = text.Substring(0, text.Length - removedCount) + "…";
+				}
+				size = MeasureString(truncatedText, font);
+			}
+			string result;
+			if (truncated)
+			{
+				result = truncatedText;
+			}
+			else
+			{
+				result = text;
+			}
+			return result;
+		}
+
+		private static SizeF MeasureString(string text, Font font)
+		{
+			// Measures in pixels at scale 1 so the result compares directly with width.
+			PictureBox pictureBox = new PictureBox();
+			PaintEventArgs paintEventArgs = new PaintEventArgs(pictureBox.CreateGraphics(), default(Rectangle));
+			paintEventArgs.Graphics.PageUnit = GraphicsUnit.Pixel;
+			paintEventArgs.Graphics.PageScale = 1f;
+			return paintEventArgs.Graphics.MeasureString(text, font);
+		}
+	}
+}

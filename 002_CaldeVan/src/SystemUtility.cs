@@ -1,0 +1,202 @@
+using Microsoft.Win32;
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Management;
+using System.Net.NetworkInformation;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Forms;
+
+namespace CaldeVan
+{
+    //
+    // Summary:
+    //     Provide information on system such as machine identity, OS version, country...
+    public class SystemUtility
+    {
+        //
+        // Summary:
+        //     Get scaling factor of a window base on resolution screen. In order to solve the
+        //     display problem due to the configuration of the Monitor screen, the Device has to
+        //     multiply by the scaling factor to display on the screen
+        //
+        // Returns:
+        //     Scaling factor.
+        public static float GetScalingFactor()
+        {
+            return (float)(100f * (float)Screen.PrimaryScreen.Bounds.Width / SystemParameters.PrimaryScreenWidth);
+        }
+
+        public static float GetScalingFactor2()
+        {
+            return (float)(Screen.PrimaryScreen.Bounds.Width / SystemParameters.PrimaryScreenWidth);
+        }
+
+        public static string GetExecutablePath
+        {
+            get
+            {
+                return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            }
+        }
+
+        public static string GetAppDataFolder
+        {
+            get
+            {
+                return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            }
+        }
+
+        public static bool IsEdgeInstalled()
+        {
+            if (Environment.OSVersion.Version.Major >= 10)
+            {
+                return true;
+            }
+
+            var subKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Clients\StartMenuInternet");
+            String[] subKeys = subKey.GetSubKeyNames();
+
+            foreach (string name in subKeys)
+            {
+                if (name.Contains("Edge")) return true;
+            }
+
+            return false;
+        }
+
+        public static string GetMacAddress()
+        {
+            String _adr = NetworkInterface.GetAllNetworkInterfaces()
+                .Where(nic => nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                .Select(nic => nic.GetPhysicalAddress().ToString())
+                .FirstOrDefault()
+                .ToLower();
+
+            return string.Join(":", Enumerable.Range(0, 6).Select(i => _adr.Substring(i * 2, 2)));
+        }
+
+        public static string GetSerialNumber()
+        {
+            // Initialize a search for all the computer's BIOS-based components.
+            ManagementObjectSearcher managementObjectSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_BIOS");
+
+            ManagementObjectCollection managementObjectCollection = managementObjectSearcher.Get();
+
+            string serialNumber = string.Empty;
+
+            // Get the Properties collection [of PropertyData objects] for the instance and enumerate it
+            // to find the number of the system's BIOS.
+            foreach (ManagementObject managementObject in managementObjectCollection)
+            {
+                foreach (PropertyData property in managementObject.Properties)
+                {
+                    if (property.Name.Equals("SerialNumber"))
+                    {
+                        serialNumber = property.Value.ToString();
+                    }
+                }
+            }
+
+            managementObjectSearcher.Dispose();
+
+            return serialNumber;
+        }
+
+        //
+        // Summary:
+        //     Get windows version of current windows
+        //
+        // Returns:
+        //     String content of windows version
+        public static string GetWindowsVersion
+        {
+            get
+            {
+                using (ManagementObjectSearcher wmi = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
+                {
+                    foreach (ManagementObject wmiObject in wmi.Get())
+                    {
+                        if (wmiObject.Properties["Caption"].Value.ToString().Contains("Windows 11"))
+                        {
+                            return "Windows_11";
+                        }
+                    }
+                }
+
+                if (Environment.OSVersion.Version.Major == 6)
+                {
+                    if (Environment.OSVersion.Version.Minor == 1)
+                        return "Windows_7";
+                    if (Environment.OSVersion.Version.Minor == 2)
+                        return "Windows_8";
+                    if (Environment.OSVersion.Version.Minor == 3)
+                        return "Windows_8.1";
+                }
+                else if (Environment.OSVersion.Version.Major == 10)
+                    return "Windows_10";
+
+                return "";
+            }
+        }
+
+        public static string GetMachineName => Environment.MachineName;
+        public static string GetDeviceManufacturer
+        {
+            get
+            {
+                ManagementObjectSearcher model = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
+                ManagementObjectCollection managementObjects = model.Get();
+
+                string serialNumber = string.Empty;
+
+                foreach (ManagementObject managementObject in managementObjects)
+                {
+                    foreach (PropertyData property in managementObject.Properties)
+                    {
+                        if (property.Name.Equals("Manufacturer"))
+                        {
+                            serialNumber = property.Value.ToString();
+                        }
+                    }
+                }
+
+                model.Dispose();
+                return serialNumber;
+            }
+        }
+
+        public static string GetDeviceModel
+        {
+            get
+            {
+                ManagementObjectSearcher model = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
+                ManagementObjectCollection managementObjects = model.Get();
+
+                string serialNumber = string.Empty;
+
+                foreach (ManagementObject managementObject in managementObjects)
+                {
+                    foreach (PropertyData property in managementObject.Properties)
+                    {
+                        if (property.Name.Equals("Model"))
+                        {
+                            serialNumber = property.Value.ToString();
+                        }
+                    }
+                }
+
+                model.Dispose();
+                return serialNumber;
+            }
+        }
+
+        public static string GetDeviceIdentity => GetMacAddress() + "-:|:-" + GetSerialNumber();
+        public static string GetSystemLanguage => CultureInfo.InstalledUICulture.TwoLetterISOLanguageName;
+
+    }
+
+}

@@ -1,0 +1,121 @@
+using HtmlAgilityPack;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace CaldeVan
+{
+
+    public static class WebUtility
+    {
+        public static bool IsURLValid(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) &&
+                   (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
+
+
+        public static async Task<Image> GetFavIcon(string url)
+        {
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+
+            if (!IsURLValid(url))
+            {
+                return null;
+            }
+
+            if (!await CanGetFavicon(url))
+            {
+                return null;
+            }
+
+            HttpClient httpClient = new HttpClient();
+            string htmlDom = httpClient.GetStringAsync(url).Result;
+            HtmlAgilityPack.HtmlDocument htmlDocument = new HtmlAgilityPack.HtmlDocument();
+            htmlDocument.LoadHtml(htmlDom);
+            IEnumerable<HtmlNode> graphicLinks = htmlDocument.DocumentNode.Descendants("link");
+            List<HtmlNode> foundLinks = new List<HtmlNode>();
+            foreach (HtmlNode entry in graphicLinks)
+            {
+                string rel = entry.Attributes["rel"].Value.ToLower();
+                if (rel.Equals("shortcut icon") || rel.Equals("icon"))
+                {
+                    foundLinks.Add(entry);
+                }
+            }
+
+            if (foundLinks.Count > 0)
+            {
+                string iconLink = foundLinks[0].Attributes["href"].Value;
+                string domain = new Uri(url).Host;
+                Uri _uri;
+
+                if (iconLink.Contains(domain))
+                {
+                    _uri = new Uri(iconLink);
+                }
+                else
+                {
+                    _uri = new Uri("http://" + (new Uri(url)).Host + iconLink);
+                }
+
+                WebClient webClient = new WebClient();
+                byte[] arrImage = await webClient.DownloadDataTaskAsync(_uri);
+
+                int idx = _uri.AbsoluteUri.LastIndexOf('.') + 1;
+                if (_uri.AbsoluteUri.Substring(idx, _uri.AbsoluteUri.Length - idx).ToLower().Equals("ico"))
+                {
+                    System.Drawing.Icon icon = null;
+
+                    using (MemoryStream memstr = new MemoryStream(arrImage))
+                    {
+                        icon = new System.Drawing.Icon(memstr);
+                    }
+
+                    return icon.ToBitmap();
+                }
+
+                Image img = null;
+
+                using (MemoryStream memstr = new MemoryStream(arrImage))
+                {
+                    img = Image.FromStream(memstr);
+                }
+
+                return img;
+
+            }
+            return null;
+
+        }
+
+        public static async Task<bool> CanGetFavicon(string url)
+        {
+            HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
+            httpWebRequest.Method = "HEAD";
+            httpWebRequest.Timeout = 2000;
+            HttpWebResponse httpWebResponse = (HttpWebResponse)await httpWebRequest.GetResponseAsync();
+            String type = httpWebResponse.ContentType;
+            httpWebResponse.Close();
+
+            return type.Contains("text/html");
+        }
+
+        public static async Task DownloadFile(string url, string path)
+        {
+            await Task.Run(delegate
+            {
+                WebClient webClient = new WebClient();
+                webClient.DownloadFile(url, path);
+            });
+
+        }
+
+    }
+
+}
