@@ -1,0 +1,159 @@
+using CaldeVan;
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace LorlaTor.Tests
+{
+    public class CaldeVanTests
+    {
+        [Fact]
+        public void DataManagerSavesEachKindAndMergesALoadIntoWhatIsSet()
+        {
+            string file = Path.GetTempFileName();
+            DataManager data = DataManager.Instance;
+            data.Clear();
+            data.SetInt("count", 7);
+            data.SetFloat("zoom", 1.5f);
+            data.SetBool("dark", true);
+            data.SetString("language", "en");
+            data.Save(file);
+
+            data.Clear();
+            data.SetString("kept", "yes");
+            data.SetInt("count", 1);
+            data.Load(file);
+
+            Assert.Equal(7, data.GetInt("count"));
+            Assert.Equal(1.5f, data.GetFloat("zoom"));
+            Assert.True(data.GetBool("dark"));
+            Assert.Equal("en", data.GetString("language"));
+            Assert.Equal("yes", data.GetString("kept"));
+            Assert.Equal(0, data.GetInt("unknown"));
+            Assert.Null(data.GetString("unknown"));
+        }
+
+        [Fact]
+        public void ALanguageWithoutAFileFallsBackToEnglish()
+        {
+            ApplicationLanguage.Load("xx");
+            Assert.Equal("Sign in", ApplicationLanguage.GetValue("signIn"));
+            Assert.Null(ApplicationLanguage.GetValue("noSuchKey"));
+        }
+
+        [Theory]
+        [InlineData("http://example.com/a", true)]
+        [InlineData("https://example.com", true)]
+        [InlineData("ftp://example.com", false)]
+        [InlineData("example.com", false)]
+        [InlineData("two words", false)]
+        public void OnlyAbsoluteHttpAddressesAreValid(string url, bool valid)
+        {
+            Assert.Equal(valid, WebUtility.IsURLValid(url));
+        }
+
+        [Fact]
+        public void EncryptAndDecryptRoundTripWithASessionKey()
+        {
+            string key = SecurityUtility.GetKeyWithPinCode("0123456789abcdef0123456789abcdef", "123456");
+            Assert.Equal(32, key.Length);
+            string secret = SecurityUtility.Encrypt("https://example.com/ä", key);
+            Assert.Matches("^[0-9a-f]+$", secret);
+            Assert.Equal("https://example.com/ä", SecurityUtility.Decrypt(secret, key));
+            Assert.Equal(string.Empty, SecurityUtility.Decrypt(secret, SecurityUtility.GetKeyWithPinCode("other", "000000")));
+        }
+
+        [Fact]
+        public async Task TheRightPasscodeOpensASessionAndARefusedOneLeavesIt()
+        {
+            Fixture.Events();
+            await Fixture.SignIn("123456");
+            PasscodeResult session = User.PasscodeResult;
+            Assert.Equal(32, session.Key.Length);
+            Assert.StartsWith("123456", session.Key);
+            Assert.Equal(2, session.Tabs.Count);
+            Assert.True(session.Tabs[1].Selected);
+            Assert.False(session.Tabs[0].CanClose);
+            Assert.Equal(Fixture.API + "home", session.HomeURL);
+
+            Assert.False(await User.SignIn("999999"));
+            Assert.Same(session, User.PasscodeResult);
+        }
+
+        [Fact]
+        public async Task AnUploadEventReachesTheServerWithTheFilesNameSizeAndHash()
+        {
+            await Fixture.SignIn();
+            string file = Path.Combine(Fixture.Folder, "upload.txt");
+            File.WriteAllText(file, "hello");
+            Log.RegisterUploadEvent("http://127.0.0.1/upload", file);
+
+            await Fixture.Until(() => Fixture.Events().Any(l => l.Contains("\"upload\"")));
+            string line = Fixture.Events().Last(l => l.Contains("\"upload\""));
+            Assert.Contains("\"file_name\":\"upload.txt\"", line);
+            Assert.Contains("\"file_size\":\"5\"", line);
+            Assert.Contains("\"file_hash\":\"5d41402abc4b2a76b9719d911017c592\"", line);
+        }
+
+        [Fact]
+        public async Task TheServerStandInAnswersAPhishingCheckFromTheAccountsLists()
+        {
+            await Fixture.SignIn();
+            PhishingProtectionData phishing = await PhishingProtection.CheckURL(Fixture.API + "site/phishing");
+            Assert.True(phishing.Phishing);
+            PhishingProtectionData news = await PhishingProtection.CheckURL(Fixture.API + "site/news");
+            Assert.True(news.Allowed && !news.Phishing && !news.GeoBlock);
+            Assert.Equal(Fixture.API + "site/news", news.URL);
+        }
+
+        [Fact]
+        public void DeviceHelperKeepsStorageAndTheListedKindsOfDevice()
+        {
+            string folder = Fixture.Wmi("Win32_PnPEntity");
+            File.WriteAllText(Path.Combine(folder, "stick"), "DeviceID=USBSTOR\\DISK&VEN_X\\1\nPNPDeviceID=USBSTOR\\DISK&VEN_X\\1\nDescription=Stick\nName=USB Stick");
+            File.WriteAllText(Path.Combine(folder, "reader"), "DeviceID=USB\\VID_1\\2\nPNPDeviceID=USB\\VID_1\\2\nDescription=Microsoft Usbccid Smartcard Reader (WUDF)\nName=Reader");
+            File.WriteAllText(Path.Combine(folder, "mouse"), "DeviceID=USB\\VID_2\\3\nPNPDeviceID=USB\\VID_2\\3\nDescription=USB Input Device\nName=Mouse");
+            File.WriteAllText(Path.Combine(folder, "disk"), "DeviceID=SCSI\\DISK\\4\nPNPDeviceID=SCSI\\DISK\\4\nDescription=Disk drive\nName=Internal");
+            try
+            {
+                Assert.Equal(new[] { "Reader", "USB Stick" }, DeviceHelper.GetUsbDevices().Select(d => d.Name).OrderBy(n => n));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void MachineFactsComeFromWmiAndTheWindowsVersionIsNamed()
+        {
+            File.WriteAllText(Path.Combine(Fixture.Wmi("Win32_BIOS"), "bios"), "SerialNumber=SN-42");
+            File.WriteAllText(Path.Combine(Fixture.Wmi("Win32_ComputerSystem"), "pc"), "Manufacturer=Maker\nModel=Model 7");
+            string os = Path.Combine(Fixture.Wmi("Win32_OperatingSystem"), "os");
+            File.WriteAllText(os, "Caption=Microsoft Windows 11 Pro");
+
+            Assert.Equal("SN-42", SystemUtility.GetSerialNumber());
+            Assert.Equal("Maker", SystemUtility.GetDeviceManufacturer);
+            Assert.Equal("Model 7", SystemUtility.GetDeviceModel);
+            Assert.Matches("^([0-9a-f]{2}:){5}[0-9a-f]{2}-:\\|:-SN-42$", SystemUtility.GetDeviceIdentity);
+            Assert.Equal("Windows_11", SystemUtility.GetWindowsVersion);
+
+            File.WriteAllText(os, "Caption=Microsoft Windows 10 Pro");
+            Assert.NotEqual("Windows_11", SystemUtility.GetWindowsVersion);
+        }
+
+        [Fact]
+        public void TheLocationComesWithItsCountry()
+        {
+            Environment.SetEnvironmentVariable("LORLATOR_GEO", "50.85,4.35,BE");
+            GeoLocationData data = GeoLocationUtility.GetGeoLocation();
+            GeoLocationUtility.Wait();
+            Assert.Equal(50.85, data.Latitude);
+            Assert.Equal(4.35, data.Longitude);
+            Assert.Equal("BE", data.Country);
+        }
+    }
+}
