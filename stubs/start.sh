@@ -4,7 +4,7 @@
 # samples in stubs/, and the WebView2 stand-in registered in Edge's place for IsEdgeInstalled.
 cd "$(dirname "$0")/.."
 STUBS=$PWD/stubs
-mkdir -p "/etc/mono/registry/LocalMachine/software/clients/startmenuinternet/microsoft edge"
+mkdir -p "/etc/mono/registry/LocalMachine/software/clients/startmenuinternet/Microsoft Edge"
 export LORLATOR_API=${LORLATOR_API:-http://127.0.0.1:8765/}
 export LORLATOR_WMI=${LORLATOR_WMI:-$STUBS/wmi}
 export LORLATOR_GEO=${LORLATOR_GEO:-50.85,4.35,BE}

@@ -28,8 +28,6 @@ namespace LorlaTor.Tests
             Environment.SetEnvironmentVariable("LORLATOR_API", API);
             Environment.SetEnvironmentVariable("LORLATOR_WMI", Path.Combine(Folder, "wmi"));
             Environment.SetEnvironmentVariable("LORLATOR_PCSC", Path.Combine(Folder, "cards"));
-            Environment.SetEnvironmentVariable("USERPROFILE", Folder);
-            Environment.SetEnvironmentVariable("HOME", Folder);
             string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs"));
             s_Server = new LorlaTorServer.Server(API, Path.Combine(stubs, "Server", "accounts.json"), EventLog);
             s_Server.Start();
@@ -64,32 +62,39 @@ namespace LorlaTor.Tests
             }
         }
 
+        static Form s_Host;
+
         /// <summary>
-        /// Runs the body on its own STA thread with a WinForms message loop, as the program's UI
-        /// thread; awaits inside it come back to that thread.
+        /// Runs the body on the one UI thread of the tests (Mono's WinForms has one), with its
+        /// message loop, as the program's UI thread; awaits inside it come back to that thread.
         /// </summary>
         public static void OnUiThread(Func<Task> body, int milliseconds = 60000)
         {
-            Exception error = null;
-            Thread thread = new Thread(() =>
+            if (s_Host == null || !s_Host.IsHandleCreated)
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                bool done = false;
-                body().ContinueWith(t => { error = t.Exception?.InnerException; done = true; }, TaskScheduler.FromCurrentSynchronizationContext());
-                Stopwatch watch = Stopwatch.StartNew();
-                while (!done && watch.ElapsedMilliseconds < milliseconds)
+                ManualResetEventSlim ready = new ManualResetEventSlim();
+                Thread thread = new Thread(() =>
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(5);
-                }
-                if (!done)
-                    error = new TimeoutException("The UI test did not finish.");
-                foreach (Form form in new System.Collections.Generic.List<Form>(Application.OpenForms.Cast()))
+                    s_Host = new Form { ShowInTaskbar = false, Size = new System.Drawing.Size(10, 10) };
+                    s_Host.Load += (s, e) => ready.Set();
+                    Application.Run(s_Host);
+                }) { IsBackground = true };
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+                ready.Wait();
+            }
+
+            Exception error = null;
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            s_Host.BeginInvoke(new Action(() => body().ContinueWith(t =>
+            {
+                error = t.Exception?.InnerException;
+                foreach (Form form in Application.OpenForms.Cast().Where(f => f != s_Host).ToList())
                     form.Dispose();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                done.Set();
+            }, TaskScheduler.FromCurrentSynchronizationContext())));
+            if (!done.Wait(milliseconds))
+                throw new TimeoutException("The UI test did not finish.");
             if (error != null)
                 throw error;
         }

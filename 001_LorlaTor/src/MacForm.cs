@@ -20,6 +20,9 @@ namespace LorlaTor
         {
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterScreen;
+            // The top 80 pixels are the title area, where the window is dragged from and these
+            // buttons sit: docked content starts below it.
+            Padding = new Padding(0, 80, 0, 0);
 
             // Marlett glyphs: "r" close, "0" minimise, "1" maximise and "2" restore.
             BTN_close = CreateButton("r", Color.FromArgb(255, 95, 87));

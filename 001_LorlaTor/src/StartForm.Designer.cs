@@ -30,7 +30,7 @@ namespace LorlaTor
             // 
             // PNL_control
             // 
-            PNL_control.Dock = System.Windows.Forms.DockStyle.Top;
+            PNL_control.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             PNL_control.Name = "PNL_control";
             PNL_control.Size = new System.Drawing.Size(800, 30);
             // 
