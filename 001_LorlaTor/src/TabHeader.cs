@@ -103,6 +103,10 @@ namespace LorlaTor
 
             if (this.TabClosed != null)
                 this.TabClosed(this, new TabClosedEventArgs { Tab = tab });
+
+            // A closed tab is in no form any more, so it must not paint again (PaintTextAndIcon
+            // needs FindForm).
+            tab.Dispose();
         }
 
         /// <summary>
