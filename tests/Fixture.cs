@@ -63,6 +63,7 @@ namespace LorlaTor.Tests
         }
 
         static Form s_Host;
+        static Exception s_UiError;
 
         /// <summary>
         /// Runs the body on the one UI thread of the tests (Mono's WinForms has one), with its
@@ -70,13 +71,15 @@ namespace LorlaTor.Tests
         /// </summary>
         public static void OnUiThread(Func<Task> body, int milliseconds = 60000)
         {
-            if (s_Host == null || !s_Host.IsHandleCreated)
+            if (s_Host == null)
             {
                 ManualResetEventSlim ready = new ManualResetEventSlim();
                 Thread thread = new Thread(() =>
                 {
                     s_Host = new Form { ShowInTaskbar = false, Size = new System.Drawing.Size(10, 10) };
                     s_Host.Load += (s, e) => ready.Set();
+                    // An exception in the program's message loop fails the test that runs.
+                    Application.ThreadException += (s, e) => s_UiError = e.Exception;
                     Application.Run(s_Host);
                 }) { IsBackground = true };
                 thread.SetApartmentState(ApartmentState.STA);
@@ -85,6 +88,7 @@ namespace LorlaTor.Tests
             }
 
             Exception error = null;
+            s_UiError = null;
             ManualResetEventSlim done = new ManualResetEventSlim();
             s_Host.BeginInvoke(new Action(() => body().ContinueWith(t =>
             {
@@ -95,8 +99,8 @@ namespace LorlaTor.Tests
             }, TaskScheduler.FromCurrentSynchronizationContext())));
             if (!done.Wait(milliseconds))
                 throw new TimeoutException("The UI test did not finish.");
-            if (error != null)
-                throw error;
+            if ((error ?? s_UiError) != null)
+                throw error ?? s_UiError;
         }
 
         static System.Collections.Generic.IEnumerable<Form> Cast(this FormCollection forms)

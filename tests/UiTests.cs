@@ -18,7 +18,7 @@ namespace LorlaTor.Tests
             public bool CanClose { get; set; } = true;
         }
 
-        static T Field<T>(object owner, string name)
+        internal static T Field<T>(object owner, string name)
         {
             for (Type type = owner.GetType(); type != null; type = type.BaseType)
             {
@@ -33,13 +33,13 @@ namespace LorlaTor.Tests
         /// A click as the control raises it for a left-button release inside it, posted as the
         /// mouse's message is, so that a modal popup it opens does not block the test.
         /// </summary>
-        static async Task Click(Control control)
+        internal static async Task Click(Control control)
         {
             control.BeginInvoke(new Action(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty })));
             await Task.Delay(100);
         }
 
-        static async Task<string> CloseAlert()
+        internal static async Task<string> CloseAlert()
         {
             AlertForm alert = await Fixture.Popup<AlertForm>();
             string message = Field<Label>(alert, "LBL_message").Text;

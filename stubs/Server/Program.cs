@@ -17,7 +17,8 @@
 //   GET ?cmd=searchKeywords&session=…[&q=… encrypted]: an HTML page with the decrypted query
 //       and the sites that match it.
 // Pages: /tab/… (401 without the tab's token as "Authorization: Bearer"), /home, /site/…,
-// /files/… (an attachment; /files/missing… answers 404) and /favicon.png.
+// /files/… (an attachment; /files/private… only with one of the accounts' tokens, so that a
+// download made without it fails) and /favicon.png.
 using CaldeVan;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -120,7 +121,12 @@ namespace LorlaTorServer
                 Write(context, "text/html", SearchPage(request.QueryString["session"], request.QueryString["q"]));
             else if (path == "/favicon.png")
                 Write(context, "image/png", s_Favicon);
-            else if (path.StartsWith("/files/") && !path.StartsWith("/files/missing"))
+            else if (path.StartsWith("/files/private") && !Accounts.Any(a => Tokens(a).Contains(request.Headers["Authorization"])))
+            {
+                context.Response.StatusCode = 401;
+                Write(context, "text/html", Page("Unauthorized", ""));
+            }
+            else if (path.StartsWith("/files/"))
             {
                 context.Response.AddHeader("Content-Disposition", "attachment; filename=\"" + Path.GetFileName(path) + "\"");
                 Write(context, "application/octet-stream", Encoding.UTF8.GetBytes("File " + path + " served by the LorlaTor server stand-in.\n"));
@@ -158,6 +164,11 @@ namespace LorlaTorServer
         }
 
         IEnumerable<JToken> Accounts => m_Data["accounts"];
+
+        static IEnumerable<string> Tokens(JToken account)
+        {
+            return account["tabs"].Select(t => (string)t["token"]).Concat(new[] { (string)account["webToken"], (string)account["homeURLToken"] }).Select(t => "Bearer " + t);
+        }
 
         JObject Command(System.Collections.Specialized.NameValueCollection form)
         {
@@ -234,7 +245,7 @@ namespace LorlaTorServer
         {
             return "<a href=\"/site/news\">Company News</a><a href=\"/site/weather\" target=\"_blank\">Weather Today (new window)</a>" +
                 "<a href=\"/site/alert\">Page With Alert</a><a href=\"/site/phishing\">Phishing Bank Login</a><a href=\"/site/games\">Games Portal</a>" +
-                "<a href=\"/files/report.txt\">report.txt</a><a href=\"/files/missing.txt\">missing.txt</a>";
+                "<a href=\"/files/report.txt\">report.txt</a><a href=\"/files/private.txt\">private.txt</a>";
         }
 
         string Page(string title, string body)
