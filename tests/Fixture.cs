@@ -93,7 +93,7 @@ namespace LorlaTor.Tests
             s_Host.BeginInvoke(new Action(() => body().ContinueWith(t =>
             {
                 error = t.Exception?.InnerException;
-                foreach (Form form in Application.OpenForms.Cast().Where(f => f != s_Host).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f != s_Host).ToList())
                     form.Dispose();
                 done.Set();
             }, TaskScheduler.FromCurrentSynchronizationContext())));
@@ -103,19 +103,13 @@ namespace LorlaTor.Tests
                 throw error ?? s_UiError;
         }
 
-        static System.Collections.Generic.IEnumerable<Form> Cast(this FormCollection forms)
-        {
-            foreach (Form form in forms)
-                yield return form;
-        }
-
         /// <summary>
         /// The open popup of a type, once it has been shown.
         /// </summary>
         public static async Task<T> Popup<T>() where T : Form
         {
             T popup = null;
-            await Until(() => (popup = Application.OpenForms.Cast().OfType<T>().FirstOrDefault(f => f.Visible)) != null);
+            await Until(() => (popup = Application.OpenForms.Cast<Form>().OfType<T>().FirstOrDefault(f => f.Visible)) != null);
             return popup;
         }
     }

@@ -1,5 +1,4 @@
 using CaldeVan;
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -31,8 +30,7 @@ namespace LorlaTor
             set
             {
                 m_State = value;
-                if (Panel != null && Panel.IsHandleCreated)
-                    Panel.BeginInvoke(new Action(Panel.Invalidate));
+                Panel?.Invalidate();
             }
         }
     }

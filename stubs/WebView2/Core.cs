@@ -125,8 +125,10 @@ namespace Microsoft.Web.WebView2.Core
     {
         public string Title { get; internal set; }
         public string Address { get; internal set; }
-        public List<KeyValuePair<string, string>> Links { get; } = new List<KeyValuePair<string, string>>();
-        public List<string> LinkTargets { get; } = new List<string>();
+        /// <summary>
+        /// Each link's text, address, and whether it opens a new window (target="_blank").
+        /// </summary>
+        public List<(string Text, string Uri, bool NewWindow)> Links { get; } = new List<(string Text, string Uri, bool NewWindow)>();
     }
 
     public class CoreWebView2
@@ -250,8 +252,7 @@ namespace Microsoft.Web.WebView2.Core
             page.Title = WebUtility.HtmlDecode(document.DocumentNode.SelectSingleNode("//title")?.InnerText.Trim() ?? uri);
             foreach (HtmlNode link in document.DocumentNode.Descendants("a").Where(a => a.GetAttributeValue("href", "") != ""))
             {
-                page.Links.Add(new KeyValuePair<string, string>(WebUtility.HtmlDecode(link.InnerText.Trim()), new Uri(new Uri(uri), link.GetAttributeValue("href", "")).AbsoluteUri));
-                page.LinkTargets.Add(link.GetAttributeValue("target", ""));
+                page.Links.Add((WebUtility.HtmlDecode(link.InnerText.Trim()), new Uri(new Uri(uri), link.GetAttributeValue("href", "")).AbsoluteUri, link.GetAttributeValue("target", "") == "_blank"));
             }
             DocumentTitle = page.Title;
             DocumentTitleChanged?.Invoke(this, null);

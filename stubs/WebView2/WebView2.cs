@@ -77,11 +77,9 @@ namespace Microsoft.Web.WebView2.WinForms
 
             m_Page.Controls.Add(new Label { Text = page.Title, AutoSize = true, Font = new Font(Font.FontFamily, 16, FontStyle.Bold) });
             m_Page.Controls.Add(new Label { Text = page.Address, AutoSize = true, ForeColor = Color.DimGray });
-            for (int i = 0; i < page.Links.Count; i++)
+            foreach (var (text, address, newWindow) in page.Links)
             {
-                string address = page.Links[i].Value;
-                bool newWindow = page.LinkTargets[i] == "_blank";
-                LinkLabel link = new LinkLabel { Text = page.Links[i].Key.Length > 0 ? page.Links[i].Key : address, AutoSize = true, Margin = new Padding(3, 8, 3, 0) };
+                LinkLabel link = new LinkLabel { Text = text.Length > 0 ? text : address, AutoSize = true, Margin = new Padding(3, 8, 3, 0) };
                 link.LinkClicked += (s, e) => CoreWebView2.FollowLink(address, newWindow);
                 m_Page.Controls.Add(link);
             }
