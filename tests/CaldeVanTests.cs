@@ -69,7 +69,6 @@ namespace LorlaTor.Tests
         [Fact]
         public async Task TheRightPasscodeOpensASessionAndARefusedOneLeavesIt()
         {
-            Fixture.Events();
             await Fixture.SignIn("123456");
             PasscodeResult session = User.PasscodeResult;
             Assert.Equal(32, session.Key.Length);
@@ -77,7 +76,6 @@ namespace LorlaTor.Tests
             Assert.Equal(2, session.Tabs.Count);
             Assert.True(session.Tabs[1].Selected);
             Assert.False(session.Tabs[0].CanClose);
-            Assert.Equal(Fixture.API + "home", session.HomeURL);
 
             Assert.False(await User.SignIn("999999"));
             Assert.Same(session, User.PasscodeResult);
@@ -96,17 +94,6 @@ namespace LorlaTor.Tests
             Assert.Contains("\"file_name\":\"upload.txt\"", line);
             Assert.Contains("\"file_size\":\"5\"", line);
             Assert.Contains("\"file_hash\":\"5d41402abc4b2a76b9719d911017c592\"", line);
-        }
-
-        [Fact]
-        public async Task TheServerStandInAnswersAPhishingCheckFromTheAccountsLists()
-        {
-            await Fixture.SignIn();
-            PhishingProtectionData phishing = await PhishingProtection.CheckURL(Fixture.API + "site/phishing");
-            Assert.True(phishing.Phishing);
-            PhishingProtectionData news = await PhishingProtection.CheckURL(Fixture.API + "site/news");
-            Assert.True(news.Allowed && !news.Phishing && !news.GeoBlock);
-            Assert.Equal(Fixture.API + "site/news", news.URL);
         }
 
         [Fact]

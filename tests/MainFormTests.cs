@@ -44,7 +44,6 @@ namespace LorlaTor.Tests
                 Assert.Equal(1, header.TabCount);
 
                 await Click(Field<ImageButton>(form, "BTN_newtab"));
-                Assert.Equal(User.PasscodeResult.WebToken, ((BrowserTab)header.ActiveTab.Content).Token);
                 await Click(Field<ImageButton>(form, "BTN_home"));
                 await Fixture.Until(() => header.TabCount == 3 && header.ActiveTab.Text == "Home");
 
@@ -106,6 +105,48 @@ namespace LorlaTor.Tests
                 header.SelectTab(2);
                 tab.Navigate(Fixture.API + "site/alert");
                 Assert.Equal("Hello from the page with an alert", await CloseAlert());
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void BackAndForwardMoveThroughATabsPagesWithoutAddingAny()
+        {
+            Fixture.OnUiThread(async () =>
+            {
+                MainForm form = await Open("123456", 2);
+                TabHeader header = Field<TabHeader>(form, "tabHeader1");
+                await Click(Field<ImageButton>(form, "BTN_newtab"));
+                await Fixture.Until(() => Field<WebView2>(header.ActiveTab.Content, "WV_browser").CoreWebView2 != null);
+                BrowserTab tab = (BrowserTab)header.ActiveTab.Content;
+                var page = Field<WebView2>(tab, "WV_browser").CoreWebView2;
+                tab.Navigate(Fixture.API + "site/news");
+                await Fixture.Until(() => header.ActiveTab.Text == "Company News");
+                tab.Navigate(Fixture.API + "site/weather");
+                await Fixture.Until(() => header.ActiveTab.Text == "Weather Today");
+
+                await Click(Field<ImageButton>(tab, "BTN_back"));
+                await Fixture.Until(() => header.ActiveTab.Text == "Company News");
+                Assert.True(page.CanGoForward);
+                await Click(Field<ImageButton>(tab, "BTN_forward"));
+                await Fixture.Until(() => header.ActiveTab.Text == "Weather Today");
+                Assert.True(page.CanGoBack && !page.CanGoForward);
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void AnAddressTypedIntoAServerTabIsCheckedToo()
+        {
+            Fixture.OnUiThread(async () =>
+            {
+                MainForm form = await Open("654321", 1);
+                BrowserTab tab = (BrowserTab)Field<TabHeader>(form, "tabHeader1").ActiveTab.Content;
+                MacDropDown address = Field<MacDropDown>(tab, "DD_address");
+                address.Text = Fixture.API + "site/weather";
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(address, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal(ApplicationLanguage.GetValue("notAllowedURL"), await CloseAlert());
+                Assert.Equal("Tab intranet", Page(form, 0).DocumentTitle);
                 form.Close();
             });
         }

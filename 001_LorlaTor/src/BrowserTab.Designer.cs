@@ -13,6 +13,8 @@ namespace LorlaTor
             base.Dispose(disposing);
         }
 
+        #region Windows Form Designer generated code
+
         private void InitializeComponent()
         {
             PNL_bar = new System.Windows.Forms.Panel();
@@ -105,6 +107,8 @@ namespace LorlaTor
             ((System.ComponentModel.ISupportInitialize)WV_browser).EndInit();
             ResumeLayout(false);
         }
+
+        #endregion
 
         private System.Windows.Forms.Panel PNL_bar;
         private ImageButton BTN_back;

@@ -1,6 +1,7 @@
 using CaldeVan;
 using Microsoft.Web.WebView2.Core;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
@@ -14,10 +15,10 @@ namespace LorlaTor
     public partial class BrowserTab : UserControl, ITabContent
     {
         /// <summary>
-        /// The one address allowed to load without the phishing check, set once it has passed the
-        /// check or comes from the server.
+        /// The addresses allowed to load without the phishing check: each one that has passed the
+        /// check in this tab, and the server's own.
         /// </summary>
-        private string m_Approved;
+        private readonly HashSet<string> m_Approved = new HashSet<string>();
 
         public BrowserTabType TabType { get; set; }
 
@@ -83,7 +84,7 @@ namespace LorlaTor
         /// </summary>
         public void AutoNavigate(string url)
         {
-            m_Approved = url;
+            m_Approved.Add(url);
             WV_browser.CoreWebView2.Navigate(url);
         }
 
@@ -109,16 +110,14 @@ namespace LorlaTor
         }
 
         /// <summary>
-        /// Manual and Home tabs check every address with the server first: the navigation is
-        /// cancelled and started again once the address has passed.
+        /// An address not yet approved is checked with the server first: the navigation is
+        /// cancelled and started again once the address has passed. Back, forward and reload of an
+        /// approved address go through untouched, so the history stays as it is.
         /// </summary>
         private async void CoreWebView2_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
         {
-            if (TabType == BrowserTabType.Automatic || e.Uri == m_Approved)
-            {
-                m_Approved = null;
+            if (m_Approved.Contains(e.Uri))
                 return;
-            }
 
             e.Cancel = true;
             string url = e.Uri;
@@ -133,7 +132,7 @@ namespace LorlaTor
 
             if (data != null && data.Allowed && !data.Phishing && !data.GeoBlock)
             {
-                m_Approved = url;
+                m_Approved.Add(url);
                 WV_browser.CoreWebView2.Navigate(url);
                 return;
             }

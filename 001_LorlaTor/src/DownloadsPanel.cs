@@ -43,8 +43,8 @@ namespace LorlaTor
     {
         #region Member.
 
-        private const int RowHeight = 64;
-        private const int TitleHeight = 50;
+        private const int ROW_HEIGHT = 64;
+        private const int TITLE_HEIGHT = 50;
 
         private List<DownloadEntry> m_Downloads = new List<DownloadEntry>();
         private int m_Radius = 30;
@@ -87,7 +87,7 @@ namespace LorlaTor
 
         private Rectangle CancelRectangle(int row)
         {
-            return new Rectangle(Width - 50, TitleHeight + row * RowHeight + 18, 28, 28);
+            return new Rectangle(Width - 50, TITLE_HEIGHT + row * ROW_HEIGHT + 18, 28, 28);
         }
 
         #endregion
@@ -104,11 +104,11 @@ namespace LorlaTor
                 graph.FillPath(Brushes.White, path);
 
             using (Font bold = new Font(Font, FontStyle.Bold))
-                graph.DrawString(ApplicationLanguage.GetValue("downloads"), bold, Brushes.Black, new Rectangle(20, 15, Width - 40, TitleHeight - 15), m_StringFormat);
+                graph.DrawString(ApplicationLanguage.GetValue("downloads"), bold, Brushes.Black, new Rectangle(20, 15, Width - 40, TITLE_HEIGHT - 15), m_StringFormat);
 
-            for (int i = 0; i < m_Downloads.Count && TitleHeight + i * RowHeight < Height; i++)
+            for (int i = 0; i < m_Downloads.Count && TITLE_HEIGHT + i * ROW_HEIGHT < Height; i++)
             {
-                int y = TitleHeight + i * RowHeight;
+                int y = TITLE_HEIGHT + i * ROW_HEIGHT;
                 DownloadEntry entry = m_Downloads[i];
                 string state = ApplicationLanguage.GetValue(entry.State == DownloadState.Running ? "downloadRunning" : entry.State == DownloadState.Done ? "downloadDone" : "downloadFailed");
 

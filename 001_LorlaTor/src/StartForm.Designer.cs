@@ -15,6 +15,8 @@ namespace LorlaTor
             base.Dispose(disposing);
         }
 
+        #region Windows Form Designer generated code
+
         private void InitializeComponent()
         {
             PNL_control = new System.Windows.Forms.Panel();
@@ -126,6 +128,8 @@ namespace LorlaTor
             Text = "LorlaTor";
             ResumeLayout(false);
         }
+
+        #endregion
 
         private System.Windows.Forms.Panel PNL_control;
         private System.Windows.Forms.PictureBox PB_logo;

@@ -5,8 +5,22 @@ namespace CaldeVan
     /// </summary>
     public class GeoLocationData
     {
-        public double Latitude { get; internal set; }
-        public double Longitude { get; internal set; }
-        public string Country { get; internal set; }
+        public double Latitude
+        {
+            get;
+            internal set;
+        }
+
+        public double Longitude
+        {
+            get;
+            internal set;
+        }
+
+        public string Country
+        {
+            get;
+            internal set;
+        }
     }
 }

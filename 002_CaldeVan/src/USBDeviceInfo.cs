@@ -14,10 +14,34 @@ namespace CaldeVan
             InstallDate = installDate;
         }
 
-        public string DeviceID { get; internal set; }
-        public string PnpDeviceID { get; internal set; }
-        public string Description { get; internal set; }
-        public string Name { get; internal set; }
-        public string InstallDate { get; internal set; }
+        public string DeviceID
+        {
+            get;
+            internal set;
+        }
+
+        public string PnpDeviceID
+        {
+            get;
+            internal set;
+        }
+
+        public string Description
+        {
+            get;
+            internal set;
+        }
+
+        public string Name
+        {
+            get;
+            internal set;
+        }
+
+        public string InstallDate
+        {
+            get;
+            internal set;
+        }
     }
 }

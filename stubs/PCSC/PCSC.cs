@@ -29,7 +29,6 @@ namespace PCSC
 
     public class ReaderStatus
     {
-        public string ReaderName { get; internal set; }
         public byte[] Atr { get; internal set; }
     }
 
@@ -39,14 +38,9 @@ namespace PCSC
         ReaderStatus GetReaderStatus(string readerName);
     }
 
-    public interface IContextFactory
+    public class ContextFactory
     {
-        ISCardContext Establish(SCardScope scope);
-    }
-
-    public class ContextFactory : IContextFactory
-    {
-        public static IContextFactory Instance { get; } = new ContextFactory();
+        public static ContextFactory Instance { get; } = new ContextFactory();
 
         public ISCardContext Establish(SCardScope scope)
         {
@@ -70,7 +64,7 @@ namespace PCSC
 
         public ReaderStatus GetReaderStatus(string readerName)
         {
-            return new ReaderStatus { ReaderName = readerName, Atr = ReadCard(readerName).TryGetValue("ATR", out byte[] atr) ? atr : new byte[0] };
+            return new ReaderStatus { Atr = ReadCard(readerName).TryGetValue("ATR", out byte[] atr) ? atr : new byte[0] };
         }
 
         internal Dictionary<string, byte[]> ReadCard(string readerName)
@@ -113,10 +107,11 @@ namespace PCSC.Iso7816
 
     public class CommandApdu
     {
-        public CommandApdu(IsoCase isoCase, SCardProtocol protocol) { Case = isoCase; Protocol = protocol; }
+        /// <summary>
+        /// The case and the protocol shape the bytes sent to a real card; a card file needs neither.
+        /// </summary>
+        public CommandApdu(IsoCase isoCase, SCardProtocol protocol) { }
 
-        public IsoCase Case { get; }
-        public SCardProtocol Protocol { get; }
         public byte CLA { get; set; }
         public byte INS { get; set; }
         public InstructionCode Instruction { get => (InstructionCode)INS; set => INS = (byte)value; }

@@ -16,9 +16,9 @@
 //       but for an upload's): appended, decrypted, as one JSON line to the log file; answers {}.
 //   GET ?cmd=searchKeywords&session=…[&q=… encrypted]: an HTML page with the decrypted query
 //       and the sites that match it.
-// Pages: /tab/… (401 without the tab's token as "Authorization: Bearer"), /home, /site/…,
-// /files/… (an attachment; /files/private… only with one of the accounts' tokens, so that a
-// download made without it fails) and /favicon.png.
+// Pages: /tab/… (401 without the tab's token as "Authorization: Bearer"), /home (401 without an
+// account's homeURLToken), /site/…, /files/… (an attachment; /files/private… only with one of the
+// accounts' tokens, so that a download made without it fails) and /favicon.png.
 using CaldeVan;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -141,6 +141,11 @@ namespace LorlaTorServer
                     return;
                 }
                 Write(context, "text/html", Page("Tab " + path.Substring(5), Links()));
+            }
+            else if (path == "/home" && !Accounts.Any(a => request.Headers["Authorization"] == "Bearer " + (string)a["homeURLToken"]))
+            {
+                context.Response.StatusCode = 401;
+                Write(context, "text/html", Page("Unauthorized", ""));
             }
             else if (path == "/home")
                 Write(context, "text/html", Page("Home", Links()));

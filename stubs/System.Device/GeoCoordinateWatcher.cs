@@ -15,9 +15,8 @@ namespace System.Device.Location
 
     public class GeoPosition<T>
     {
-        public GeoPosition(DateTimeOffset timestamp, T location) { Timestamp = timestamp; Location = location; }
+        public GeoPosition(T location) { Location = location; }
 
-        public DateTimeOffset Timestamp { get; }
         public T Location { get; }
     }
 
@@ -43,7 +42,7 @@ namespace System.Device.Location
 
             GeoCoordinate location = new GeoCoordinate(double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture));
             location.Country = parts.Length > 2 ? parts[2].Trim() : "";
-            PositionChanged?.Invoke(this, new GeoPositionChangedEventArgs<GeoCoordinate>(new GeoPosition<GeoCoordinate>(DateTimeOffset.Now, location)));
+            PositionChanged?.Invoke(this, new GeoPositionChangedEventArgs<GeoCoordinate>(new GeoPosition<GeoCoordinate>(location)));
             return true;
         }
     }

@@ -32,13 +32,11 @@ namespace System.Management
         public IEnumerator GetEnumerator() { return m_Properties.GetEnumerator(); }
     }
 
-    public class ManagementBaseObject : IDisposable
+    public class ManagementBaseObject
     {
         public PropertyDataCollection Properties { get; } = new PropertyDataCollection();
 
         public object GetPropertyValue(string propertyName) { return Properties[propertyName].Value; }
-
-        public void Dispose() { }
 
         internal static ManagementObject Read(string file)
         {
@@ -68,8 +66,6 @@ namespace System.Management
         readonly List<ManagementObject> m_Items;
 
         internal ManagementObjectCollection(List<ManagementObject> items) { m_Items = items; }
-
-        public int Count => m_Items.Count;
 
         public IEnumerator<ManagementObject> GetEnumerator() { return m_Items.GetEnumerator(); }
 
@@ -130,7 +126,7 @@ namespace System.Management
     /// Polls the class folder every WITHIN seconds on its own thread and raises
     /// __InstanceCreationEvent or __InstanceDeletionEvent for files that appear or go.
     /// </summary>
-    public class ManagementEventWatcher : IDisposable
+    public class ManagementEventWatcher
     {
         readonly bool m_Creation;
         readonly string m_Class;
@@ -181,8 +177,6 @@ namespace System.Management
         /// Does not wait for the thread, which may itself be in a handler that stops the watcher.
         /// </summary>
         public void Stop() { m_Running = false; }
-
-        public void Dispose() { Stop(); }
 
         Dictionary<string, ManagementObject> Snapshot(Dictionary<string, ManagementObject> known)
         {

@@ -26,8 +26,6 @@ namespace Microsoft.Web.WebView2.Core
 
         internal HttpClient Client { get; private set; }
 
-        public string UserDataFolder { get; private set; }
-
         public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder = null, string userDataFolder = null)
         {
             string folder = userDataFolder ?? "";
@@ -35,7 +33,7 @@ namespace Microsoft.Web.WebView2.Core
             {
                 if (!s_Clients.ContainsKey(folder))
                     s_Clients[folder] = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true });
-                return Task.FromResult(new CoreWebView2Environment { UserDataFolder = folder, Client = s_Clients[folder] });
+                return Task.FromResult(new CoreWebView2Environment { Client = s_Clients[folder] });
             }
         }
     }
@@ -47,8 +45,6 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2InitializationCompletedEventArgs : EventArgs
     {
-        public bool IsSuccess => true;
-        public Exception InitializationException => null;
     }
 
     public class CoreWebView2NavigationStartingEventArgs : EventArgs
@@ -59,13 +55,10 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2NavigationCompletedEventArgs : EventArgs
     {
-        public bool IsSuccess { get; internal set; }
-        public int HttpStatusCode { get; internal set; }
     }
 
     public class CoreWebView2SourceChangedEventArgs : EventArgs
     {
-        public bool IsNewDocument => true;
     }
 
     public class CoreWebView2NewWindowRequestedEventArgs : EventArgs
@@ -84,17 +77,17 @@ namespace Microsoft.Web.WebView2.Core
         public CoreWebView2DownloadOperation DownloadOperation { get; internal set; }
         public string ResultFilePath { get; set; }
         public bool Cancel { get; set; }
-        public bool Handled { get; set; }
     }
 
     public class CoreWebView2ScriptDialogOpeningEventArgs : EventArgs
     {
         public CoreWebView2ScriptDialogKind Kind { get; internal set; }
         public string Message { get; internal set; }
-        public string Uri { get; internal set; }
-        public bool Accepted { get; private set; }
 
-        public void Accept() { Accepted = true; }
+        /// <summary>
+        /// No script runs here, so the page has no answer to wait for.
+        /// </summary>
+        public void Accept() { }
     }
 
     public class CoreWebView2HttpRequestHeaders
@@ -102,14 +95,10 @@ namespace Microsoft.Web.WebView2.Core
         internal Dictionary<string, string> Values { get; } = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         public void SetHeader(string name, string value) { Values[name] = value; }
-
-        public string GetHeader(string name) { return Values.TryGetValue(name, out string value) ? value : null; }
     }
 
     public class CoreWebView2WebResourceRequest
     {
-        public string Uri { get; internal set; }
-        public string Method { get; internal set; } = "GET";
         public CoreWebView2HttpRequestHeaders Headers { get; } = new CoreWebView2HttpRequestHeaders();
     }
 
@@ -121,7 +110,7 @@ namespace Microsoft.Web.WebView2.Core
     /// <summary>
     /// One page loaded: what the owning control shows.
     /// </summary>
-    public class CoreWebView2Page
+    internal class CoreWebView2Page
     {
         public string Title { get; internal set; }
         public string Address { get; internal set; }
@@ -193,7 +182,7 @@ namespace Microsoft.Web.WebView2.Core
             if (starting.Cancel)
                 return;
 
-            CoreWebView2WebResourceRequest request = new CoreWebView2WebResourceRequest { Uri = uri };
+            CoreWebView2WebResourceRequest request = new CoreWebView2WebResourceRequest();
             if (m_Filters.Any(f => Regex.IsMatch(uri, "^" + Regex.Escape(f).Replace("\\*", ".*") + "$")))
                 WebResourceRequested?.Invoke(this, new CoreWebView2WebResourceRequestedEventArgs { Request = request });
 
@@ -207,7 +196,7 @@ namespace Microsoft.Web.WebView2.Core
             }
             catch (Exception)
             {
-                NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs { IsSuccess = false });
+                NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs());
                 return;
             }
 
@@ -226,7 +215,7 @@ namespace Microsoft.Web.WebView2.Core
                     Directory.CreateDirectory(Path.GetDirectoryName(download.ResultFilePath));
                     File.WriteAllBytes(download.ResultFilePath, await response.Content.ReadAsByteArrayAsync());
                 }
-                NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs { IsSuccess = true, HttpStatusCode = (int)response.StatusCode });
+                NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs());
                 return;
             }
 
@@ -257,7 +246,7 @@ namespace Microsoft.Web.WebView2.Core
             DocumentTitle = page.Title;
             DocumentTitleChanged?.Invoke(this, null);
             PageLoaded?.Invoke(page);
-            NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs { IsSuccess = response.IsSuccessStatusCode, HttpStatusCode = (int)response.StatusCode });
+            NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs());
 
             foreach (HtmlNode script in document.DocumentNode.Descendants("script"))
             {
@@ -266,8 +255,7 @@ namespace Microsoft.Web.WebView2.Core
                     CoreWebView2ScriptDialogOpeningEventArgs dialog = new CoreWebView2ScriptDialogOpeningEventArgs
                     {
                         Kind = m.Groups[1].Value == "alert" ? CoreWebView2ScriptDialogKind.Alert : CoreWebView2ScriptDialogKind.Confirm,
-                        Message = m.Groups[3].Value,
-                        Uri = uri
+                        Message = m.Groups[3].Value
                     };
                     ScriptDialogOpening?.Invoke(this, dialog);
                     if (Settings.AreDefaultScriptDialogsEnabled)
