@@ -29,6 +29,17 @@ namespace LorlaTor.Tests
             return Field<WebView2>(tabs[index].Content, "WV_browser").CoreWebView2;
         }
 
+        /// <summary>
+        /// Opens a tab with the new tab button, once its page can load.
+        /// </summary>
+        static async Task<BrowserTab> NewTab(MainForm form)
+        {
+            TabHeader header = Field<TabHeader>(form, "tabHeader1");
+            await Click(Field<ImageButton>(form, "BTN_newtab"));
+            await Fixture.Until(() => Field<WebView2>(header.ActiveTab.Content, "WV_browser").CoreWebView2 != null);
+            return (BrowserTab)header.ActiveTab.Content;
+        }
+
         [Fact]
         public void TheMainWindowOpensTheAccountsTabsNewTabsHomeTheSidePanelAndLocks()
         {
@@ -84,9 +95,7 @@ namespace LorlaTor.Tests
             {
                 MainForm form = await Open("123456", 2);
                 TabHeader header = Field<TabHeader>(form, "tabHeader1");
-                await Click(Field<ImageButton>(form, "BTN_newtab"));
-                await Fixture.Until(() => Field<WebView2>(header.ActiveTab.Content, "WV_browser").CoreWebView2 != null);
-                BrowserTab tab = (BrowserTab)header.ActiveTab.Content;
+                BrowserTab tab = await NewTab(form);
                 var page = Field<WebView2>(tab, "WV_browser").CoreWebView2;
 
                 tab.Navigate(Fixture.API + "site/phishing");
@@ -116,9 +125,7 @@ namespace LorlaTor.Tests
             {
                 MainForm form = await Open("123456", 2);
                 TabHeader header = Field<TabHeader>(form, "tabHeader1");
-                await Click(Field<ImageButton>(form, "BTN_newtab"));
-                await Fixture.Until(() => Field<WebView2>(header.ActiveTab.Content, "WV_browser").CoreWebView2 != null);
-                BrowserTab tab = (BrowserTab)header.ActiveTab.Content;
+                BrowserTab tab = await NewTab(form);
                 var page = Field<WebView2>(tab, "WV_browser").CoreWebView2;
                 tab.Navigate(Fixture.API + "site/news");
                 await Fixture.Until(() => header.ActiveTab.Text == "Company News");

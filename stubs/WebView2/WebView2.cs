@@ -75,11 +75,11 @@ namespace Microsoft.Web.WebView2.WinForms
                 control.Dispose();
             m_Page.Controls.Clear();
 
-            m_Page.Controls.Add(new Label { Text = page.Title, AutoSize = true, Font = new Font(Font.FontFamily, 16, FontStyle.Bold) });
-            m_Page.Controls.Add(new Label { Text = page.Address, AutoSize = true, ForeColor = Color.DimGray });
+            m_Page.Controls.Add(new Label { Text = page.Title, AutoSize = true, UseMnemonic = false, Font = new Font(Font.FontFamily, 16, FontStyle.Bold) });
+            m_Page.Controls.Add(new Label { Text = page.Address, AutoSize = true, UseMnemonic = false, ForeColor = Color.DimGray });
             foreach (var (text, address, newWindow) in page.Links)
             {
-                LinkLabel link = new LinkLabel { Text = text.Length > 0 ? text : address, AutoSize = true, Margin = new Padding(3, 8, 3, 0) };
+                LinkLabel link = new LinkLabel { Text = text.Length > 0 ? text : address, AutoSize = true, UseMnemonic = false, Margin = new Padding(3, 8, 3, 0) };
                 link.LinkClicked += (s, e) => CoreWebView2.FollowLink(address, newWindow);
                 m_Page.Controls.Add(link);
             }
