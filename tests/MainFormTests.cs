@@ -98,7 +98,9 @@ namespace LorlaTor.Tests
                 BrowserTab tab = await NewTab(form);
                 var page = Field<WebView2>(tab, "WV_browser").CoreWebView2;
 
-                tab.Navigate(Fixture.API + "site/phishing");
+                // Posted, as the user's Enter is: the check may answer before Navigate returns, and
+                // its alert is modal.
+                tab.BeginInvoke(new Action(() => tab.Navigate(Fixture.API + "site/phishing")));
                 Assert.Equal(ApplicationLanguage.GetValue("phishingURL"), await CloseAlert());
                 WebView2 side = Field<WebView2>(form, "WV_sidepanel");
                 await Fixture.Until(() => side.CoreWebView2?.DocumentTitle == "Search: " + Fixture.API + "site/phishing");
@@ -112,7 +114,7 @@ namespace LorlaTor.Tests
                 await Fixture.Until(() => header.TabCount == 4 && header.ActiveTab.Text == "Weather Today");
 
                 header.SelectTab(2);
-                tab.Navigate(Fixture.API + "site/alert");
+                tab.BeginInvoke(new Action(() => tab.Navigate(Fixture.API + "site/alert")));
                 Assert.Equal("Hello from the page with an alert", await CloseAlert());
                 form.Close();
             });
@@ -151,7 +153,7 @@ namespace LorlaTor.Tests
                 BrowserTab tab = (BrowserTab)Field<TabHeader>(form, "tabHeader1").ActiveTab.Content;
                 MacDropDown address = Field<MacDropDown>(tab, "DD_address");
                 address.Text = Fixture.API + "site/weather";
-                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(address, new object[] { new KeyEventArgs(Keys.Enter) });
+                address.BeginInvoke(new Action(() => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(address, new object[] { new KeyEventArgs(Keys.Enter) })));
                 Assert.Equal(ApplicationLanguage.GetValue("notAllowedURL"), await CloseAlert());
                 Assert.Equal("Tab intranet", Page(form, 0).DocumentTitle);
                 form.Close();

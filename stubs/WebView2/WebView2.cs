@@ -57,6 +57,9 @@ namespace Microsoft.Web.WebView2.WinForms
             if (CoreWebView2 != null)
                 return;
 
+            // The browser process starts in the background: the caller goes on before the view is
+            // ready, and it is ready on a later message.
+            await Task.Yield();
             CoreWebView2 = new CoreWebView2(environment ?? await CoreWebView2Environment.CreateAsync());
             CoreWebView2.PageLoaded += ShowPage;
             CoreWebView2InitializationCompleted?.Invoke(this, new CoreWebView2InitializationCompletedEventArgs());
