@@ -48,7 +48,11 @@ namespace LorlaTor.Tests
 
         public static string[] Events()
         {
-            return File.Exists(EventLog) ? File.ReadAllLines(EventLog) : new string[0];
+            if (!File.Exists(EventLog))
+                return new string[0];
+            // The server stand-in appends to the log meanwhile; a reader that shares no writing would refuse its append.
+            using (StreamReader reader = new StreamReader(new FileStream(EventLog, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         public static async Task Until(Func<bool> condition, int milliseconds = 15000)
@@ -73,18 +77,31 @@ namespace LorlaTor.Tests
         {
             if (s_Host == null)
             {
+                Exception startError = null;
                 ManualResetEventSlim ready = new ManualResetEventSlim();
                 Thread thread = new Thread(() =>
                 {
-                    s_Host = new Form { ShowInTaskbar = false, Size = new System.Drawing.Size(10, 10) };
-                    s_Host.Load += (s, e) => ready.Set();
-                    // An exception in the program's message loop fails the test that runs.
-                    Application.ThreadException += (s, e) => s_UiError = e.Exception;
-                    Application.Run(s_Host);
+                    try
+                    {
+                        s_Host = new Form { ShowInTaskbar = false, Size = new System.Drawing.Size(10, 10) };
+                        s_Host.Load += (s, e) => ready.Set();
+                        // An exception in the program's message loop fails the test that runs.
+                        Application.ThreadException += (s, e) => s_UiError = e.Exception;
+                        Application.Run(s_Host);
+                    }
+                    catch (Exception e)
+                    {
+                        // Such as Mono's "Could not open display": the waiting test throws it.
+                        startError = e;
+                        ready.Set();
+                    }
                 }) { IsBackground = true };
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.Start();
-                ready.Wait();
+                if (!ready.Wait(milliseconds))
+                    throw new TimeoutException("The UI thread did not start.");
+                if (startError != null)
+                    throw startError;
             }
 
             Exception error = null;
