@@ -1,8 +1,11 @@
 using CaldeVan;
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
+using System.Text;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -94,6 +97,43 @@ namespace LorlaTor.Tests
             Assert.Contains("\"file_name\":\"upload.txt\"", line);
             Assert.Contains("\"file_size\":\"5\"", line);
             Assert.Contains("\"file_hash\":\"5d41402abc4b2a76b9719d911017c592\"", line);
+
+            // A file gone before its event fails the event's task, not the caller's thread.
+            await Assert.ThrowsAsync<FileNotFoundException>(() => Log.RegisterUploadEvent("http://127.0.0.1/upload", Path.Combine(Fixture.Folder, "gone.txt")));
+        }
+
+        [Fact]
+        public async Task APagesFaviconIsFoundByItsIconLinkRelativeToThePage()
+        {
+            // The page is on its own port, and a link without rel comes before the icon's.
+            System.Net.HttpListener listener = new System.Net.HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:18766/");
+            listener.Start();
+            MemoryStream png = new MemoryStream();
+            new Bitmap(3, 2).Save(png, ImageFormat.Png);
+            _ = Task.Run(async () =>
+            {
+                while (listener.IsListening)
+                {
+                    System.Net.HttpListenerContext context = await listener.GetContextAsync();
+                    string path = context.Request.Url.AbsolutePath;
+                    byte[] data = path == "/site/page" ? Encoding.UTF8.GetBytes("<html><head><link href=\"style.css\"><link rel=\"icon\" href=\"icon.png\"></head></html>") : png.ToArray();
+                    context.Response.StatusCode = path == "/site/page" || path == "/site/icon.png" ? 200 : 404;
+                    context.Response.ContentType = path == "/site/page" ? "text/html" : "image/png";
+                    if (context.Request.HttpMethod != "HEAD")
+                        context.Response.OutputStream.Write(data, 0, data.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                Image icon = await WebUtility.GetFavIcon("http://127.0.0.1:18766/site/page");
+                Assert.Equal(new Size(3, 2), icon.Size);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 
         [Fact]

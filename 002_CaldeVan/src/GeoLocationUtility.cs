@@ -37,6 +37,9 @@ namespace CaldeVan
                     _data.Country = _address.CountryRegion;
                 }
 
+                // One position is enough: the watcher stops, so the data returned no longer
+                // changes.
+                _watcher.Dispose();
                 s_PositionChanged.Set();
             };
             Task.Run(delegate

@@ -1,16 +1,18 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 namespace CaldeVan
 {
     /// <summary>
-    /// Each method is async void: callers cannot await it, and an exception thrown here is not
-    /// returned to the caller. All need a passcode session in User.PasscodeResult.
+    /// Each method returns its task: a caller need not await it, and an exception thrown here
+    /// stays in the task instead of reaching the caller's thread. All need a passcode session in
+    /// User.PasscodeResult.
     /// </summary>
     public static class Log
     {
-        public static async void RegisterDownloadEvent(string url, string path)
+        public static async Task RegisterDownloadEvent(string url, string path)
         {
             // The file must still exist at path, since its size and MD5 are read while the form is
             // built.
@@ -29,7 +31,7 @@ namespace CaldeVan
             await http.Post(Globals.API, form);
         }
 
-        public static async void RegisterUploadEvent(string url, string path)
+        public static async Task RegisterUploadEvent(string url, string path)
         {
             // Only event_type is encrypted in this event; the other fields are sent in plain form.
             FormUrlEncodedContent form = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>() {
@@ -50,7 +52,7 @@ namespace CaldeVan
         /// <summary>
         /// The lock flag is sent as the encrypted text "1" or "0".
         /// </summary>
-        public static async void RegisterDeviceStateChangedEvent(string eventType, string deviceName, bool @lock)
+        public static async Task RegisterDeviceStateChangedEvent(string eventType, string deviceName, bool @lock)
         {
             FormUrlEncodedContent form = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>() {
                     new KeyValuePair<string,string>("cmd", "event_notification"),

@@ -73,8 +73,12 @@ namespace CaldeVan
             String _adr = NetworkInterface.GetAllNetworkInterfaces()
                 .Where(nic => nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                 .Select(nic => nic.GetPhysicalAddress().ToString())
-                .FirstOrDefault()
+                .FirstOrDefault(adr => adr.Length >= 12)?
                 .ToLower();
+
+            // Without an active adapter that has a physical address, the address is empty.
+            if (_adr == null)
+                return string.Empty;
 
             return string.Join(":", Enumerable.Range(0, 6).Select(i => _adr.Substring(i * 2, 2)));
         }
@@ -96,7 +100,7 @@ namespace CaldeVan
                 {
                     if (property.Name.Equals("SerialNumber"))
                     {
-                        serialNumber = property.Value.ToString();
+                        serialNumber = Convert.ToString(property.Value);
                     }
                 }
             }

@@ -35,14 +35,15 @@ namespace CaldeVan
             }
 
             HttpClient httpClient = new HttpClient();
-            string htmlDom = httpClient.GetStringAsync(url).Result;
+            string htmlDom = await httpClient.GetStringAsync(url);
+            httpClient.Dispose();
             HtmlAgilityPack.HtmlDocument htmlDocument = new HtmlAgilityPack.HtmlDocument();
             htmlDocument.LoadHtml(htmlDom);
             IEnumerable<HtmlNode> graphicLinks = htmlDocument.DocumentNode.Descendants("link");
             List<HtmlNode> foundLinks = new List<HtmlNode>();
             foreach (HtmlNode entry in graphicLinks)
             {
-                string rel = entry.Attributes["rel"].Value.ToLower();
+                string rel = entry.GetAttributeValue("rel", "").ToLower();
                 if (rel.Equals("shortcut icon") || rel.Equals("icon"))
                 {
                     foundLinks.Add(entry);
@@ -52,20 +53,13 @@ namespace CaldeVan
             if (foundLinks.Count > 0)
             {
                 string iconLink = foundLinks[0].Attributes["href"].Value;
-                string domain = new Uri(url).Host;
-                Uri _uri;
-
-                if (iconLink.Contains(domain))
-                {
-                    _uri = new Uri(iconLink);
-                }
-                else
-                {
-                    _uri = new Uri("http://" + (new Uri(url)).Host + iconLink);
-                }
+                // The link is read as the page's browser reads it: absolute, or relative to the
+                // page's own address, scheme and port.
+                Uri _uri = new Uri(new Uri(url), iconLink);
 
                 WebClient webClient = new WebClient();
                 byte[] arrImage = await webClient.DownloadDataTaskAsync(_uri);
+                webClient.Dispose();
 
                 int idx = _uri.AbsoluteUri.LastIndexOf('.') + 1;
                 if (_uri.AbsoluteUri.Substring(idx, _uri.AbsoluteUri.Length - idx).ToLower().Equals("ico"))
@@ -77,15 +71,14 @@ namespace CaldeVan
                         icon = new System.Drawing.Icon(memstr);
                     }
 
-                    return icon.ToBitmap();
+                    using (icon)
+                    {
+                        return icon.ToBitmap();
+                    }
                 }
 
-                Image img = null;
-
-                using (MemoryStream memstr = new MemoryStream(arrImage))
-                {
-                    img = Image.FromStream(memstr);
-                }
+                // The image reads its stream for as long as it lives, so the stream stays open.
+                Image img = Image.FromStream(new MemoryStream(arrImage));
 
                 return img;
 
@@ -99,7 +92,11 @@ namespace CaldeVan
             HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
             httpWebRequest.Method = "HEAD";
             httpWebRequest.Timeout = 2000;
-            HttpWebResponse httpWebResponse = (HttpWebResponse)await httpWebRequest.GetResponseAsync();
+            // Timeout holds only for GetResponse, so the asynchronous call is aborted after it here.
+            Task<WebResponse> response = httpWebRequest.GetResponseAsync();
+            if (await Task.WhenAny(response, Task.Delay(httpWebRequest.Timeout)) != response)
+                httpWebRequest.Abort();
+            HttpWebResponse httpWebResponse = (HttpWebResponse)await response;
             String type = httpWebResponse.ContentType;
             httpWebResponse.Close();
 

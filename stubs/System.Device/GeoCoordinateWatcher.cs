@@ -27,7 +27,7 @@ namespace System.Device.Location
         public GeoPosition<T> Position { get; }
     }
 
-    public class GeoCoordinateWatcher
+    public class GeoCoordinateWatcher : IDisposable
     {
         public event EventHandler<GeoPositionChangedEventArgs<GeoCoordinate>> PositionChanged;
 
@@ -44,6 +44,14 @@ namespace System.Device.Location
             location.Country = parts.Length > 2 ? parts[2].Trim() : "";
             PositionChanged?.Invoke(this, new GeoPositionChangedEventArgs<GeoCoordinate>(new GeoPosition<GeoCoordinate>(location)));
             return true;
+        }
+
+        /// <summary>
+        /// A disposed watcher raises nothing more.
+        /// </summary>
+        public void Dispose()
+        {
+            PositionChanged = null;
         }
     }
 
