@@ -221,11 +221,15 @@ namespace LorlaTor.Tests
         }
 
         [Fact]
-        public void WithLoggingOffADeviceIsNeitherLoggedNorBlocked()
+        public void WithNoTabEscapeStillClosesThePanelAndWithLoggingOffADeviceIsNeitherLoggedNorBlocked()
         {
             Fixture.OnUiThread(async () =>
             {
                 MainForm form = await Open("111111", 0);
+                await Click(Field<ImageButton>(form, "BTN_downloads"));
+                form.HandleShortcuts(new KeyEventArgs(Keys.Escape));
+                Assert.False(Field<DownloadsPanel>(form, "m_DownloadsPanel").Visible);
+
                 string token = User.PasscodeResult.Token;
                 string blocked = Device("unlogged", "Blocked USB Stick");
                 await Task.Delay(5000);

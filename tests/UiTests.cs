@@ -1,6 +1,7 @@
 using CaldeVan;
 using Microsoft.Web.WebView2.WinForms;
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -73,11 +74,31 @@ namespace LorlaTor.Tests
             });
         }
 
+        /// <summary>
+        /// The windows on the display, as the X server counts them.
+        /// </summary>
+        static int XWindows()
+        {
+            Process tree = Process.Start(new ProcessStartInfo("xwininfo", "-root -tree") { RedirectStandardOutput = true, UseShellExecute = false });
+            int count = tree.StandardOutput.ReadToEnd().Split('\n').Count(line => line.TrimStart().StartsWith("0x"));
+            tree.WaitForExit();
+            return count;
+        }
+
         [Fact]
         public void TruncateKeepsTextThatFitsAndEndsLongerTextInAnEllipsis()
         {
             Font font = new Font("Verdana", 10F);
-            Assert.Equal("Tab", "Tab".Truncate(font, 500, false));
+            // On the UI thread, where tabs measure their titles, so that no other window comes or
+            // goes meanwhile.
+            Fixture.OnUiThread(async () =>
+            {
+                Assert.Equal("Tab", "Tab".Truncate(font, 500, false));
+                int windows = XWindows();
+                "A long title of a page that does not fit".Truncate(font, 120, false);
+                Assert.Equal(windows, XWindows());
+                await Task.CompletedTask;
+            });
             string cut = "A long title of a page that does not fit".Truncate(font, 120, false);
             Assert.EndsWith("…", cut);
             Assert.StartsWith("A long", cut);

@@ -107,9 +107,9 @@ namespace LorlaTor
         {
             base.OnKeyPress(e);
 
-            // This swallows the Ctrl+T character so it is not typed into a focused control. The
-            // tab itself is opened in HandleShortcuts.
-            if ((ModifierKeys == Keys.Control) && (e.KeyChar == 'T'))
+            // This swallows the Ctrl+T character, the control code 0x14, so it is not typed into a
+            // focused control. The tab itself is opened in HandleShortcuts.
+            if ((ModifierKeys == Keys.Control) && (e.KeyChar == '\u0014'))
             {
                 e.Handled = true;
             }
@@ -258,13 +258,13 @@ namespace LorlaTor
 
         public void HandleShortcuts(KeyEventArgs e)
         {
-            // Escape closes both the downloads panel and the active tab's dropdown. This assumes a
-            // tab is active.
+            // Escape closes both the downloads panel and the active tab's dropdown, if a tab is
+            // open.
             if (e.KeyCode == Keys.Escape)
             {
                 m_DownloadsPanel.Visible = false;
                 e.Handled = true;
-                ((BrowserTab)tabHeader1.ActiveTab.Content).CloseDropDown();
+                ((BrowserTab)tabHeader1.ActiveTab?.Content)?.CloseDropDown();
             }
 
             if (ModifierKeys == Keys.Control)
@@ -283,7 +283,8 @@ namespace LorlaTor
                 }
                 if (e.KeyCode == Keys.W)
                 {
-                    tabHeader1.CloseTab(tabHeader1.ActiveTab);
+                    if (tabHeader1.ActiveTab != null)
+                        tabHeader1.CloseTab(tabHeader1.ActiveTab);
                     e.Handled = true;
                     e.SuppressKeyPress = true;
                 }
@@ -299,7 +300,7 @@ namespace LorlaTor
                 }
                 if (e.KeyCode == Keys.R)
                 {
-                    ((BrowserTab)tabHeader1.ActiveTab.Content).Reload();
+                    ((BrowserTab)tabHeader1.ActiveTab?.Content)?.Reload();
                     e.Handled = true;
                     e.SuppressKeyPress = true;
                 }

@@ -44,9 +44,9 @@ namespace LorlaTor
 
         public void ShowPopup(Form parent)
         {
-            // Handlers are attached on every call and never removed, so each call adds another
-            // pair to the parent.
-            parent.SizeChanged += new EventHandler((s, e) =>
+            // Each call attaches a pair of handlers to the parent, which are removed when the
+            // overlay is disposed as this popup closes.
+            EventHandler sizeChanged = new EventHandler((s, e) =>
             {
                 if (m_FadedForm != null && m_FadedForm.Visible)
                 {
@@ -61,14 +61,16 @@ namespace LorlaTor
                     }
                 }
             });
+            parent.SizeChanged += sizeChanged;
 
-            parent.LocationChanged += new EventHandler((s, e) =>
+            EventHandler locationChanged = new EventHandler((s, e) =>
             {
                 if (m_FadedForm != null && m_FadedForm.Visible)
                 {
                     m_FadedForm.Location = new Point(parent.Location.X + 8, parent.Location.Y + 8);
                 }
             });
+            parent.LocationChanged += locationChanged;
 
             m_FadedForm = new Form();
             m_FadedForm.BackColor = Color.Black;
@@ -76,6 +78,11 @@ namespace LorlaTor
             m_FadedForm.Opacity = .5;
             m_FadedForm.ShowInTaskbar = false;
             m_FadedForm.Size = new Size(parent.Width - 16, parent.Height - 16);
+            m_FadedForm.Disposed += (s, e) =>
+            {
+                parent.SizeChanged -= sizeChanged;
+                parent.LocationChanged -= locationChanged;
+            };
             m_FadedForm.LocationChanged += new EventHandler((s, arg) =>
             {
                 // Centre on the overlay; example: overlay at (108,108) sized 984x684 with a
@@ -103,7 +110,7 @@ namespace LorlaTor
 
         public Task ShowPopup(Form parent, Color back, bool isDialog = false)
         {
-            parent.SizeChanged += new EventHandler((s, e) =>
+            EventHandler sizeChanged = new EventHandler((s, e) =>
             {
                 if (m_FadedForm != null && m_FadedForm.Visible)
                 {
@@ -116,14 +123,16 @@ namespace LorlaTor
                     }
                 }
             });
+            parent.SizeChanged += sizeChanged;
 
-            parent.LocationChanged += new EventHandler((s, e) =>
+            EventHandler locationChanged = new EventHandler((s, e) =>
             {
                 if (m_FadedForm != null && m_FadedForm.Visible)
                 {
                     m_FadedForm.Location = new Point(parent.Location.X + 8, parent.Location.Y + 8);
                 }
             });
+            parent.LocationChanged += locationChanged;
 
             m_FadedForm = new Form();
             m_FadedForm.BackColor = back;
@@ -131,6 +140,11 @@ namespace LorlaTor
             m_FadedForm.Opacity = .5;
             m_FadedForm.ShowInTaskbar = false;
             m_FadedForm.Size = new Size(parent.Width - 16, parent.Height - 16);
+            m_FadedForm.Disposed += (s, e) =>
+            {
+                parent.SizeChanged -= sizeChanged;
+                parent.LocationChanged -= locationChanged;
+            };
             m_FadedForm.LocationChanged += new EventHandler((s, arg) =>
             {
                 this.Location = new Point((m_FadedForm.Location.X + (m_FadedForm.Width / 2)) - (Width / 2),

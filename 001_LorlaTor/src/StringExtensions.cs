@@ -51,12 +51,16 @@ namespace LorlaTor
 
 		private static SizeF MeasureString(string text, Font font)
 		{
-			// Measures in pixels at scale 1 so the result compares directly with width.
-			PictureBox pictureBox = new PictureBox();
-			PaintEventArgs paintEventArgs = new PaintEventArgs(pictureBox.CreateGraphics(), default(Rectangle));
-			paintEventArgs.Graphics.PageUnit = GraphicsUnit.Pixel;
-			paintEventArgs.Graphics.PageScale = 1f;
-			return paintEventArgs.Graphics.MeasureString(text, font);
+			// Measures in pixels at scale 1 so the result compares directly with width. The box's
+			// window and the graphics go once measured.
+			using (PictureBox pictureBox = new PictureBox())
+			using (Graphics graphics = pictureBox.CreateGraphics())
+			{
+				PaintEventArgs paintEventArgs = new PaintEventArgs(graphics, default(Rectangle));
+				paintEventArgs.Graphics.PageUnit = GraphicsUnit.Pixel;
+				paintEventArgs.Graphics.PageScale = 1f;
+				return paintEventArgs.Graphics.MeasureString(text, font);
+			}
 		}
 	}
 }

@@ -93,6 +93,13 @@ namespace LorlaTor
                     else
                         ActivateTab(m_Tabs[index - 1]);
                 }
+                else
+                {
+                    // The last tab leaves none active, and its content is hidden as a deactivated
+                    // tab's is.
+                    tab.Deactivate();
+                    m_ActiveTab = null;
+                }
             }
 
             // The tab leaves both the list and Controls, then the layout is recomputed so the
@@ -453,6 +460,19 @@ namespace LorlaTor
         #endregion
 
         #region Method.
+
+        /// <summary>
+        /// The font and the string format were made for this tab alone, so they go with it.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                m_StringFormat.Dispose();
+                Font.Dispose();
+            }
+            base.Dispose(disposing);
+        }
 
         public void Activate()
         {

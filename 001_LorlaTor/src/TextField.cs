@@ -199,20 +199,20 @@ namespace LorlaTor
         }
 
         /// <summary>
-        /// The button's visibility follows whether an image is set. At Width 600 the input is 455
-        /// px without an image and 505 px with one.
+        /// The button's visibility follows whether an image is set, and the input is narrower while
+        /// the button shows: at Width 600 it is 455 px with an image and 505 px without one.
         /// </summary>
         private void OnButtonImageChanged()
         {
             if (PB_button.Image == null)
             {
                 PB_button.Enabled = PB_button.Visible = false;
-                TXTB_input.Size = new Size(Width - 145, 40);
+                TXTB_input.Size = new Size(Width - 95, 40);
             }
             else
             {
                 PB_button.Enabled = PB_button.Visible = true;
-                TXTB_input.Size = new Size(Width - 95, 40);
+                TXTB_input.Size = new Size(Width - 145, 40);
             }
         }
 
