@@ -117,9 +117,10 @@ namespace LorlaTor.Tests
                 {
                     System.Net.HttpListenerContext context = await listener.GetContextAsync();
                     string path = context.Request.Url.AbsolutePath;
-                    byte[] data = path == "/site/page" ? Encoding.UTF8.GetBytes("<html><head><link href=\"style.css\"><link rel=\"icon\" href=\"icon.png\"></head></html>") : png.ToArray();
-                    context.Response.StatusCode = path == "/site/page" || path == "/site/icon.png" ? 200 : 404;
-                    context.Response.ContentType = path == "/site/page" ? "text/html" : "image/png";
+                    bool page = path == "/site/page";
+                    byte[] data = page ? Encoding.UTF8.GetBytes("<html><head><link href=\"style.css\"><link rel=\"icon\" href=\"icon.png\"></head></html>") : png.ToArray();
+                    context.Response.StatusCode = page || path == "/site/icon.png" ? 200 : 404;
+                    context.Response.ContentType = page ? "text/html" : "image/png";
                     if (context.Request.HttpMethod != "HEAD")
                         context.Response.OutputStream.Write(data, 0, data.Length);
                     context.Response.Close();

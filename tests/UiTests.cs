@@ -95,15 +95,14 @@ namespace LorlaTor.Tests
             {
                 Assert.Equal("Tab", "Tab".Truncate(font, 500, false));
                 int windows = XWindows();
-                "A long title of a page that does not fit".Truncate(font, 120, false);
+                string cut = "A long title of a page that does not fit".Truncate(font, 120, false);
                 Assert.Equal(windows, XWindows());
+                Assert.EndsWith("…", cut);
+                Assert.StartsWith("A long", cut);
+                Assert.StartsWith("…", "A long title of a page that does not fit".Truncate(font, 120, true));
+                Assert.Throws<IndexOutOfRangeException>(() => "Title".Truncate(font, 2, false));
                 await Task.CompletedTask;
             });
-            string cut = "A long title of a page that does not fit".Truncate(font, 120, false);
-            Assert.EndsWith("…", cut);
-            Assert.StartsWith("A long", cut);
-            Assert.StartsWith("…", "A long title of a page that does not fit".Truncate(font, 120, true));
-            Assert.Throws<IndexOutOfRangeException>(() => "Title".Truncate(font, 2, false));
         }
 
         [Fact]
