@@ -14,4 +14,4 @@ mono stubs/Server/bin/Debug/net48/LorlaTorServer.exe "$LORLATOR_API" stubs/Serve
 SERVER=$!
 trap 'kill $SERVER' EXIT
 sleep 1
-mono 001_LorlaTor/bin/Debug/net48/LorlaTor.exe
+mono LorlaTor/bin/Debug/net48/LorlaTor.exe
