@@ -21,32 +21,32 @@ namespace CaldeVan
         //     System location in 3 elements
         public static GeoLocationData GetGeoLocation()
         {
-            GeoCoordinateWatcher _watcher = new GeoCoordinateWatcher();
-            GeoLocationData _data = new GeoLocationData();
+            GeoCoordinateWatcher watcher = new GeoCoordinateWatcher();
+            GeoLocationData data = new GeoLocationData();
             s_PositionChanged = new AutoResetEvent(initialState: false);
 
-            _watcher.PositionChanged += delegate (object sender, GeoPositionChangedEventArgs<GeoCoordinate> e)
+            watcher.PositionChanged += delegate (object sender, GeoPositionChangedEventArgs<GeoCoordinate> e)
             {
-                GeoCoordinate _coordinate = e.Position.Location;
-                CivicAddressResolver _geoResolver = new CivicAddressResolver();
-                CivicAddress _address = _geoResolver.ResolveAddress(e.Position.Location);
-                _data.Latitude = _coordinate.Latitude;
-                _data.Longitude = _coordinate.Longitude;
-                if (!_address.IsUnknown)
+                GeoCoordinate coordinate = e.Position.Location;
+                CivicAddressResolver geoResolver = new CivicAddressResolver();
+                CivicAddress address = geoResolver.ResolveAddress(e.Position.Location);
+                data.Latitude = coordinate.Latitude;
+                data.Longitude = coordinate.Longitude;
+                if (!address.IsUnknown)
                 {
-                    _data.Country = _address.CountryRegion;
+                    data.Country = address.CountryRegion;
                 }
 
                 // One position is enough: the watcher stops, so the data returned no longer
                 // changes.
-                _watcher.Dispose();
+                watcher.Dispose();
                 s_PositionChanged.Set();
             };
             Task.Run(delegate
             {
-                _watcher.TryStart(suppressPermissionPrompt: false, TimeSpan.FromMilliseconds(2000.0));
+                watcher.TryStart(suppressPermissionPrompt: false, TimeSpan.FromMilliseconds(2000.0));
             });
-            return _data;
+            return data;
         }
 
         //

@@ -27,7 +27,7 @@ namespace CaldeVan
 //     Data after encrypted
         public static string Encrypt(string data, string key)
         {
-            key = NomalizeKey(key);
+            key = NormalizeKey(key);
 
             byte[] byteData = Encoding.UTF8.GetBytes(data);
             byte[] keyData = Encoding.UTF8.GetBytes(key);
@@ -66,7 +66,7 @@ namespace CaldeVan
         {
             try
             {
-                key = NomalizeKey(key);
+                key = NormalizeKey(key);
                 
                 byte[] byteData = StringToByteArray(encryptData);
                 byte[] keyData = Encoding.UTF8.GetBytes(key);
@@ -94,7 +94,7 @@ namespace CaldeVan
             }
         }
 
-        private static string NomalizeKey(string key)
+        private static string NormalizeKey(string key)
         {
             byte[] byteKey = Encoding.UTF8.GetBytes(key);
 

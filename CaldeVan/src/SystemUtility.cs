@@ -70,17 +70,17 @@ namespace CaldeVan
 
         public static string GetMacAddress()
         {
-            String _adr = NetworkInterface.GetAllNetworkInterfaces()
+            String address = NetworkInterface.GetAllNetworkInterfaces()
                 .Where(nic => nic.OperationalStatus == OperationalStatus.Up && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback)
                 .Select(nic => nic.GetPhysicalAddress().ToString())
                 .FirstOrDefault(adr => adr.Length >= 12)?
                 .ToLower();
 
             // Without an active adapter that has a physical address, the address is empty.
-            if (_adr == null)
+            if (address == null)
                 return string.Empty;
 
-            return string.Join(":", Enumerable.Range(0, 6).Select(i => _adr.Substring(i * 2, 2)));
+            return string.Join(":", Enumerable.Range(0, 6).Select(i => address.Substring(i * 2, 2)));
         }
 
         public static string GetSerialNumber()
@@ -152,10 +152,10 @@ namespace CaldeVan
         {
             get
             {
-                ManagementObjectSearcher model = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
-                ManagementObjectCollection managementObjects = model.Get();
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
+                ManagementObjectCollection managementObjects = searcher.Get();
 
-                string serialNumber = string.Empty;
+                string manufacturer = string.Empty;
 
                 foreach (ManagementObject managementObject in managementObjects)
                 {
@@ -163,13 +163,13 @@ namespace CaldeVan
                     {
                         if (property.Name.Equals("Manufacturer"))
                         {
-                            serialNumber = property.Value.ToString();
+                            manufacturer = property.Value.ToString();
                         }
                     }
                 }
 
-                model.Dispose();
-                return serialNumber;
+                searcher.Dispose();
+                return manufacturer;
             }
         }
 
@@ -177,10 +177,10 @@ namespace CaldeVan
         {
             get
             {
-                ManagementObjectSearcher model = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
-                ManagementObjectCollection managementObjects = model.Get();
+                ManagementObjectSearcher searcher = new ManagementObjectSearcher("Select * from Win32_ComputerSystem");
+                ManagementObjectCollection managementObjects = searcher.Get();
 
-                string serialNumber = string.Empty;
+                string model = string.Empty;
 
                 foreach (ManagementObject managementObject in managementObjects)
                 {
@@ -188,13 +188,13 @@ namespace CaldeVan
                     {
                         if (property.Name.Equals("Model"))
                         {
-                            serialNumber = property.Value.ToString();
+                            model = property.Value.ToString();
                         }
                     }
                 }
 
-                model.Dispose();
-                return serialNumber;
+                searcher.Dispose();
+                return model;
             }
         }
 

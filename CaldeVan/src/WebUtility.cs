@@ -55,14 +55,14 @@ namespace CaldeVan
                 string iconLink = foundLinks[0].Attributes["href"].Value;
                 // The link is read as the page's browser reads it: absolute, or relative to the
                 // page's own address, scheme and port.
-                Uri _uri = new Uri(new Uri(url), iconLink);
+                Uri uri = new Uri(new Uri(url), iconLink);
 
                 WebClient webClient = new WebClient();
-                byte[] arrImage = await webClient.DownloadDataTaskAsync(_uri);
+                byte[] arrImage = await webClient.DownloadDataTaskAsync(uri);
                 webClient.Dispose();
 
-                int idx = _uri.AbsoluteUri.LastIndexOf('.') + 1;
-                if (_uri.AbsoluteUri.Substring(idx, _uri.AbsoluteUri.Length - idx).ToLower().Equals("ico"))
+                int idx = uri.AbsoluteUri.LastIndexOf('.') + 1;
+                if (uri.AbsoluteUri.Substring(idx, uri.AbsoluteUri.Length - idx).ToLower().Equals("ico"))
                 {
                     System.Drawing.Icon icon = null;
 

@@ -25,7 +25,7 @@ namespace LorlaTor
             {
                 m_AutoScale = value;
                 // Setting this to either value recomputes CircleSize from Size minus
-                // SizeDiffrence, replacing any CircleSize set earlier.
+                // SizeDifference, replacing any CircleSize set earlier.
                 UpdateCircleSize();
             }
         }
@@ -48,7 +48,7 @@ namespace LorlaTor
                 Invalidate();
             }
         }
-        public Size SizeDiffrence
+        public Size SizeDifference
         {
             get { return m_SizeDifference; }
             set

@@ -48,7 +48,7 @@ namespace LorlaTor
             }
         }
 
-        public Size SizeDiffrence
+        public Size SizeDifference
         {
             get { return m_SizeDifference; }
             set

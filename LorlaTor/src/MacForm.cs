@@ -75,7 +75,7 @@ namespace LorlaTor
             // Three 16x16 buttons 3 pixels apart fill the 56 pixels at the right of the top edge.
             CircleButton button = new CircleButton();
             button.Size = new Size(16, 16);
-            button.SizeDiffrence = new Size(2, 2);
+            button.SizeDifference = new Size(2, 2);
             button.CircleColor = color;
             button.ForeColor = Color.FromArgb(77, 0, 0);
             button.Font = new Font("Marlett", 7F);

@@ -91,7 +91,7 @@ namespace LorlaTor
             BTN_sidepanel.MousePressedImage = Properties.Resources.icons8_sidebar_96_EEEEEE;
             BTN_sidepanel.Name = "BTN_sidepanel";
             BTN_sidepanel.Size = new System.Drawing.Size(44, 44);
-            BTN_sidepanel.SizeDiffrence = new System.Drawing.Size(0, 0);
+            BTN_sidepanel.SizeDifference = new System.Drawing.Size(0, 0);
             BTN_sidepanel.TabIndex = 20;
             BTN_sidepanel.Text = "imageButton4";
             BTN_sidepanel.Click += BTN_sidepanel_Click;
@@ -119,7 +119,7 @@ namespace LorlaTor
             BTN_newtab.MousePressedImage = Properties.Resources.plus;
             BTN_newtab.Name = "BTN_newtab";
             BTN_newtab.Size = new System.Drawing.Size(44, 44);
-            BTN_newtab.SizeDiffrence = new System.Drawing.Size(0, 0);
+            BTN_newtab.SizeDifference = new System.Drawing.Size(0, 0);
             BTN_newtab.TabIndex = 14;
             BTN_newtab.Text = "imageButton4";
             BTN_newtab.Click += BTN_newtab_Click;
@@ -136,7 +136,7 @@ namespace LorlaTor
             BTN_downloads.MousePressedImage = Properties.Resources.icons8_scroll_down_96;
             BTN_downloads.Name = "BTN_downloads";
             BTN_downloads.Size = new System.Drawing.Size(44, 44);
-            BTN_downloads.SizeDiffrence = new System.Drawing.Size(-2, -2);
+            BTN_downloads.SizeDifference = new System.Drawing.Size(-2, -2);
             BTN_downloads.TabIndex = 13;
             BTN_downloads.Text = "imageButton3";
             BTN_downloads.LocationChanged += BTN_downloads_LocationChanged;
@@ -154,7 +154,7 @@ namespace LorlaTor
             BTN_home.MousePressedImage = Properties.Resources.icons8_home_96;
             BTN_home.Name = "BTN_home";
             BTN_home.Size = new System.Drawing.Size(44, 44);
-            BTN_home.SizeDiffrence = new System.Drawing.Size(-2, -2);
+            BTN_home.SizeDifference = new System.Drawing.Size(-2, -2);
             BTN_home.TabIndex = 12;
             BTN_home.Text = "imageButton2";
             BTN_home.Click += BTN_home_Click;
@@ -171,7 +171,7 @@ namespace LorlaTor
             BTN_lock.MousePressedImage = Properties.Resources.icons8_lock_96;
             BTN_lock.Name = "BTN_lock";
             BTN_lock.Size = new System.Drawing.Size(44, 44);
-            BTN_lock.SizeDiffrence = new System.Drawing.Size(-2, -2);
+            BTN_lock.SizeDifference = new System.Drawing.Size(-2, -2);
             BTN_lock.TabIndex = 11;
             BTN_lock.Text = "imageButton1";
             BTN_lock.Click += BTN_lock_Click;

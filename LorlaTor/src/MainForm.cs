@@ -49,23 +49,23 @@ namespace LorlaTor
             // match the indexes of PasscodeResult.Tabs. The selection loop below relies on that.
             for (int i = 0; i < User.PasscodeResult.Tabs.Count; i++)
             {
-                var _browser = new BrowserTab();
-                _browser.TabType = BrowserTabType.Automatic;
-                _browser.TabData = User.PasscodeResult.Tabs[i];
-                _browser.Token = User.PasscodeResult.Tabs[i].Token;
-                _browser.Dock = DockStyle.Fill;
-                splitContainer1.Panel2.Controls.Add(_browser);
+                var browser = new BrowserTab();
+                browser.TabType = BrowserTabType.Automatic;
+                browser.TabData = User.PasscodeResult.Tabs[i];
+                browser.Token = User.PasscodeResult.Tabs[i].Token;
+                browser.Dock = DockStyle.Fill;
+                splitContainer1.Panel2.Controls.Add(browser);
 
-                _browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), _browser);
-                _browser.DownloadsPanel = m_DownloadsPanel;
+                browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), browser);
+                browser.DownloadsPanel = m_DownloadsPanel;
                 // Navigation has to wait until the WebView is initialised. Handlers are attached
                 // afterwards, so nothing is raised for this tab during initialisation.
-                await _browser.InitializeAsync();
-                _browser.AutoNavigate(User.PasscodeResult.Tabs[i].URL);
-                _browser.Focus();
+                await browser.InitializeAsync();
+                browser.AutoNavigate(User.PasscodeResult.Tabs[i].URL);
+                browser.Focus();
 
-                _browser.NewLink += Browser_NewLink;
-                _browser.InvalidLink += Browser_InvalidLink;
+                browser.NewLink += Browser_NewLink;
+                browser.InvalidLink += Browser_InvalidLink;
             }
 
             // Tab 0 is selected first as the default. The loop then moves to the first tab marked
@@ -424,7 +424,7 @@ namespace LorlaTor
                 Console.WriteLine("DeviceInsertedEvent " + id);
                 if (blocked)
                 {
-                    AlertForm _popup = new AlertForm(ApplicationLanguage.GetValue("connectedDeviceNotAllowed"), true);
+                    AlertForm popup = new AlertForm(ApplicationLanguage.GetValue("connectedDeviceNotAllowed"), true);
 
                     // Invoke needs a window handle. If a device arrives before the handle exists,
                     // or after it is gone, the alert and lock are skipped, but the connect event
@@ -432,8 +432,8 @@ namespace LorlaTor
                     if (IsHandleCreated)
                         this.Invoke(new Action(() =>
                         {
-                            _popup.StartPosition = FormStartPosition.CenterParent;
-                            _popup.ShowPopup(this, Color.White, true);
+                            popup.StartPosition = FormStartPosition.CenterParent;
+                            popup.ShowPopup(this, Color.White, true);
                             // Setting m_Lock before Close lets whoever reads Lock after the form
                             // closes tell a lock apart from a normal close.
                             m_Lock = true;
@@ -481,35 +481,35 @@ namespace LorlaTor
 
         private async void AddNewTab(BrowserTabType type)
         {
-            var _browser = new BrowserTab();
-            _browser.TabType = type;
-            _browser.Dock = DockStyle.Fill;
-            splitContainer1.Panel2.Controls.Add(_browser);
+            var browser = new BrowserTab();
+            browser.TabType = type;
+            browser.Dock = DockStyle.Fill;
+            splitContainer1.Panel2.Controls.Add(browser);
 
-            _browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), _browser);
-            _browser.DownloadsPanel = m_DownloadsPanel;
-            await _browser.InitializeAsync();
-            _browser.Focus();
+            browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), browser);
+            browser.DownloadsPanel = m_DownloadsPanel;
+            await browser.InitializeAsync();
+            browser.Focus();
 
-            _browser.NewLink += Browser_NewLink;
-            _browser.InvalidLink += Browser_InvalidLink;
+            browser.NewLink += Browser_NewLink;
+            browser.InvalidLink += Browser_InvalidLink;
         }
 
         private async void AddNewTab(BrowserTabType type, string url)
         {
-            var _browser = new BrowserTab();
-            _browser.TabType = type;
-            _browser.Dock = DockStyle.Fill;
-            splitContainer1.Panel2.Controls.Add(_browser);
+            var browser = new BrowserTab();
+            browser.TabType = type;
+            browser.Dock = DockStyle.Fill;
+            splitContainer1.Panel2.Controls.Add(browser);
 
-            _browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), _browser);
-            _browser.DownloadsPanel = m_DownloadsPanel;
-            await _browser.InitializeAsync();
-            _browser.Navigate(url);
-            _browser.Focus();
+            browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), browser);
+            browser.DownloadsPanel = m_DownloadsPanel;
+            await browser.InitializeAsync();
+            browser.Navigate(url);
+            browser.Focus();
 
-            _browser.NewLink += Browser_NewLink;
-            _browser.InvalidLink += Browser_InvalidLink;
+            browser.NewLink += Browser_NewLink;
+            browser.InvalidLink += Browser_InvalidLink;
         }
 
         /// <summary>
@@ -517,17 +517,17 @@ namespace LorlaTor
         /// </summary>
         private async void Browser_NewLink(object sender, NewLinkEventArgs e)
         {
-            var _browser = new BrowserTab(e.Uri);
-            _browser.TabType = BrowserTabType.Manual;
-            _browser.Dock = DockStyle.Fill;
-            splitContainer1.Panel2.Controls.Add(_browser);
+            var browser = new BrowserTab(e.Uri);
+            browser.TabType = BrowserTabType.Manual;
+            browser.Dock = DockStyle.Fill;
+            splitContainer1.Panel2.Controls.Add(browser);
 
-            _browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), _browser);
-            _browser.DownloadsPanel = m_DownloadsPanel;
-            await _browser.InitializeAsync();
-            _browser.Navigate(e.Uri);
+            browser.Tab = tabHeader1.AddTab(ApplicationLanguage.GetValue("newTab"), browser);
+            browser.DownloadsPanel = m_DownloadsPanel;
+            await browser.InitializeAsync();
+            browser.Navigate(e.Uri);
 
-            _browser.NewLink += Browser_NewLink;
+            browser.NewLink += Browser_NewLink;
         }
 
         private void Browser_InvalidLink(object sender, InvalidLinkEventArgs e)

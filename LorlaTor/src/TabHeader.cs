@@ -182,13 +182,13 @@ namespace LorlaTor
             if (m_Tabs.Count == 0)
                 return;
 
-            // numberOfTabs counts the gaps between tabs, not the tabs. For example, Width 845 with
-            // 4 tabs gives w = (845 - 12) / 4 = 208. The tabs sit at x 0, 212, 424 and 636.
-            // Integer division leaves 1 px unused on the right.
-            int numberOfTabs = m_Tabs.Count - 1;
+            // For example, Width 845 with 4 tabs, and so 3 gaps, gives w = (845 - 12) / 4 = 208.
+            // The tabs sit at x 0, 212, 424 and 636. Integer division leaves 1 px unused on the
+            // right.
+            int numberOfGaps = m_Tabs.Count - 1;
             int tabSpace = 4;
 
-            int w = (this.Width - (numberOfTabs * tabSpace)) / m_Tabs.Count;
+            int w = (this.Width - (numberOfGaps * tabSpace)) / m_Tabs.Count;
 
             for (int i=0; i < m_Tabs.Count; i++)
             {

@@ -80,7 +80,7 @@ namespace LorlaTor
             imageButton1.MousePressedImage = Properties.Resources.icons8_home_96;
             imageButton1.Name = "imageButton1";
             imageButton1.Size = new System.Drawing.Size(40, 40);
-            imageButton1.SizeDiffrence = new System.Drawing.Size(5, 5);
+            imageButton1.SizeDifference = new System.Drawing.Size(5, 5);
             imageButton1.TabIndex = 4;
             imageButton1.Text = "imageButton1";
             // 

@@ -46,7 +46,7 @@ namespace LorlaTor.CardReader
                     var photoData = ReadPhotoFile(isoReader, EIDFileLocations.PHOTO_FILE_LOCATION);
                     var cplcData = SmartCardCommands.GetCPLCData(isoReader);
 
-                    var listOfaids = new List<string>
+                    var listOfAids = new List<string>
                     {
                         "A0, 00, 00, 00, 30, 29, 05, 70, 00, AD, 13, 10, 01, 01, FF"
                     };
@@ -93,7 +93,7 @@ namespace LorlaTor.CardReader
                     }
 
                     // The single AID is reported as a fixed string, not read from the card.
-                    jsonData.AIDs.Add(listOfaids[0]);
+                    jsonData.AIDs.Add(listOfAids[0]);
 
                     jsonData.TLV.Add(identity);
                     jsonData.TLV.Add(address);
