@@ -114,15 +114,13 @@ namespace CaldeVan
             {
                 keyData[i] = 0;
             }
-            key = Encoding.UTF8.GetString(keyData, 0, keyData.Length);
-            return key;
+            return Encoding.UTF8.GetString(keyData, 0, keyData.Length);
         }
 
         public static string GetKeyWithPinCode(string uuid, string pincode)
         {
             string key = pincode + uuid;
-            key = key.Substring(0, Math.Min(key.Length, 32));
-            return key;
+            return key.Substring(0, Math.Min(key.Length, 32));
         }
 
         public static byte[] StringToByteArray(string hexString)

@@ -26,7 +26,7 @@ namespace CaldeVan
         //     Scaling factor.
         public static float GetScalingFactor()
         {
-            return (float)(100f * (float)Screen.PrimaryScreen.Bounds.Width / SystemParameters.PrimaryScreenWidth);
+            return (float)(100f * Screen.PrimaryScreen.Bounds.Width / SystemParameters.PrimaryScreenWidth);
         }
 
         public static float GetScalingFactor2()

@@ -78,9 +78,7 @@ namespace CaldeVan
                 }
 
                 // The image reads its stream for as long as it lives, so the stream stays open.
-                Image img = Image.FromStream(new MemoryStream(arrImage));
-
-                return img;
+                return Image.FromStream(new MemoryStream(arrImage));
 
             }
             return null;

@@ -54,7 +54,7 @@ namespace LorlaTor
             base.OnLoad(e);
             // Script alerts have nothing to accept or decline, so like close-only messages they
             // get only the close button. Confirm and prompt dialogs get OK and Cancel instead.
-            if (m_CloseOnly || ((m_Alert is not null && m_Alert.Kind == CoreWebView2ScriptDialogKind.Alert)))
+            if (m_CloseOnly || (m_Alert is not null && m_Alert.Kind == CoreWebView2ScriptDialogKind.Alert))
             {
                 BTN_ok.Enabled = BTN_ok.Visible = false;
                 BTN_cancel.Enabled = BTN_cancel.Visible = false;

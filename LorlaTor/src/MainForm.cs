@@ -414,10 +414,9 @@ namespace LorlaTor
                 // allows everything, "allowDevices" allows only names in AllowDevices, and
                 // "blockDevices" allows everything not in BlockDevices. Any other policy string
                 // blocks every USB device.
-                bool blocked = User.PasscodeResult.DeviceRestrictions == "noRestrictions" ||
+                bool blocked = !(User.PasscodeResult.DeviceRestrictions == "noRestrictions" ||
                     (User.PasscodeResult.DeviceRestrictions == "allowDevices" && User.PasscodeResult.AllowDevices.Contains(name)) ||
-                    (User.PasscodeResult.DeviceRestrictions == "blockDevices" && !User.PasscodeResult.BlockDevices.Contains(name))
-                    ? false : true;
+                    (User.PasscodeResult.DeviceRestrictions == "blockDevices" && !User.PasscodeResult.BlockDevices.Contains(name)));
 
                 Log.RegisterDeviceStateChangedEvent("connect", name, blocked);
 
@@ -451,7 +450,7 @@ namespace LorlaTor
             this.m_DownloadsPanel.Size = new Size(this.m_DownloadsPanel.Width * scale, this.m_DownloadsPanel.Height * scale);
             // The window is sized as a fixed fraction of the primary screen. For example, a
             // 1728x1117 screen gives 2560*1728/3456 = 1280 and 1920*1117/2234 = 960.
-            this.Size = new Size(2560 * Screen.PrimaryScreen.Bounds.Width / 3456, 1920 * Screen.PrimaryScreen.Bounds.Height / 2234);
+            this.Size = new Size(2560 * Screen.PrimaryScreen.Bounds.Width / ScallingUtility.ReferenceResolution.Width, 1920 * Screen.PrimaryScreen.Bounds.Height / ScallingUtility.ReferenceResolution.Height);
         }
 
         private void PNL_control_MouseDown(object sender, MouseEventArgs e)

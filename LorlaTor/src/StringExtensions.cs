@@ -17,7 +17,7 @@ namespace LorlaTor
 			string truncatedText = text + "…";
 			SizeF size = MeasureString(truncatedText, font);
 			// Text that fits on the first measurement is returned unchanged, without an ellipsis.
-			while (size.Width > (float)width)
+			while (size.Width > width)
 			{
 				removedCount++;
 				// Throws rather than return just the ellipsis once every character would have to
@@ -37,16 +37,7 @@ namespace LorlaTor
 				}
 				size = MeasureString(truncatedText, font);
 			}
-			string result;
-			if (truncated)
-			{
-				result = truncatedText;
-			}
-			else
-			{
-				result = text;
-			}
-			return result;
+			return truncated ? truncatedText : text;
 		}
 
 		private static SizeF MeasureString(string text, Font font)
@@ -56,10 +47,9 @@ namespace LorlaTor
 			using (PictureBox pictureBox = new PictureBox())
 			using (Graphics graphics = pictureBox.CreateGraphics())
 			{
-				PaintEventArgs paintEventArgs = new PaintEventArgs(graphics, default(Rectangle));
-				paintEventArgs.Graphics.PageUnit = GraphicsUnit.Pixel;
-				paintEventArgs.Graphics.PageScale = 1f;
-				return paintEventArgs.Graphics.MeasureString(text, font);
+				graphics.PageUnit = GraphicsUnit.Pixel;
+				graphics.PageScale = 1f;
+				return graphics.MeasureString(text, font);
 			}
 		}
 	}

@@ -104,9 +104,7 @@ namespace LorlaTor.CardReader
                     var eidCardData = JsonConvert.SerializeObject(jsonData);
                     // Removes empty objects left by serialising TLV entries with no populated
                     // fields; an empty first or last entry leaves no stray comma.
-                    var strippedCardData = eidCardData.Replace("{},", string.Empty).Replace(",{}", string.Empty);
-
-                    return strippedCardData;
+                    return eidCardData.Replace("{},", string.Empty).Replace(",{}", string.Empty);
                 }
             }
         }

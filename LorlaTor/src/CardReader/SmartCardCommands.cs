@@ -155,8 +155,7 @@ namespace LorlaTor.CardReader
 				return string.Empty;
 			}
 			string readerName = Readers.ConnectedReaders[int.Parse(readerID)];
-			string result = cardType == "{BEID}" ? EIDCommands.ReadEIDData(readerName) : EMVCommands.ReadEMVData(readerName);
-			return result;
+			return cardType == "{BEID}" ? EIDCommands.ReadEIDData(readerName) : EMVCommands.ReadEMVData(readerName);
 		}
 
 		public static byte[] GetColdAtr(ISCardContext context, string readerName)
