@@ -5,20 +5,18 @@ using System.Threading.Tasks;
 
 namespace CaldeVan
 {
-    //
-    // Summary:
-    //     Get Geo location by check location settings on Windows.
+    /// <summary>
+    /// Get Geo location by check location settings on Windows.
+    /// </summary>
     public static class GeoLocationUtility
     {
         private static AutoResetEvent s_PositionChanged;
 
-        //
-        // Summary:
-        //     Get geo location (latitude, longitude) and country (2 digits ISO code) from current
-        //     system
-        //
-        // Returns:
-        //     System location in 3 elements
+        /// <summary>
+        /// Get geo location (latitude, longitude) and country (2 digits ISO code) from current
+        /// system
+        /// </summary>
+        /// <returns>System location in 3 elements</returns>
         public static GeoLocationData GetGeoLocation()
         {
             GeoCoordinateWatcher watcher = new GeoCoordinateWatcher();
@@ -49,9 +47,9 @@ namespace CaldeVan
             return data;
         }
 
-        //
-        // Summary:
-        //     Wait for delegete event complete
+        /// <summary>
+        /// Wait for delegate event complete
+        /// </summary>
         public static void Wait()
         {
             s_PositionChanged.WaitOne(TimeSpan.FromMilliseconds(5000.0));

@@ -12,19 +12,12 @@ namespace CaldeVan
         private const string ERROR_MESSAGE = "Message buffer length must be multiple of block length.";
         private const string DEFAULT_DECRYPTED_DATA = "00000000000000000000000000000000";
 
-//
-// Summary:
-//     Encryption string with a key
-//
-// Parameters:
-//   data:
-//     data to encryption
-//
-//   key:
-//     key for encryption
-//
-// Returns:
-//     Data after encrypted
+        /// <summary>
+        /// Encryption string with a key
+        /// </summary>
+        /// <param name="data">data to encryption</param>
+        /// <param name="key">key for encryption</param>
+        /// <returns>Data after encrypted</returns>
         public static string Encrypt(string data, string key)
         {
             key = NormalizeKey(key);
@@ -49,19 +42,12 @@ namespace CaldeVan
             }
         }
 
-//
-// Summary:
-//     Decrypt string with key
-//
-// Parameters:
-//   encryptData:
-//     string encoded with key
-//
-//   key:
-//     key for decrypt
-//
-// Returns:
-//     string decrypted
+        /// <summary>
+        /// Decrypt string with key
+        /// </summary>
+        /// <param name="encryptData">string encoded with key</param>
+        /// <param name="key">key for decrypt</param>
+        /// <returns>string decrypted</returns>
         public static string Decrypt(string encryptData, string key)
         {
             try

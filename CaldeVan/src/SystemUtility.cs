@@ -11,19 +11,17 @@ using System.Windows.Forms;
 
 namespace CaldeVan
 {
-    //
-    // Summary:
-    //     Provide information on system such as machine identity, OS version, country...
+    /// <summary>
+    /// Provide information on system such as machine identity, OS version, country...
+    /// </summary>
     public class SystemUtility
     {
-        //
-        // Summary:
-        //     Get scaling factor of a window base on resolution screen. In order to solve the
-        //     display problem due to the configuration of the Monitor screen, the Device has to
-        //     multiply by the scaling factor to display on the screen
-        //
-        // Returns:
-        //     Scaling factor.
+        /// <summary>
+        /// Get scaling factor of a window base on resolution screen. In order to solve the
+        /// display problem due to the configuration of the Monitor screen, the Device has to
+        /// multiply by the scaling factor to display on the screen
+        /// </summary>
+        /// <returns>Scaling factor.</returns>
         public static float GetScalingFactor()
         {
             return (float)(100f * Screen.PrimaryScreen.Bounds.Width / SystemParameters.PrimaryScreenWidth);
@@ -110,12 +108,10 @@ namespace CaldeVan
             return serialNumber;
         }
 
-        //
-        // Summary:
-        //     Get windows version of current windows
-        //
-        // Returns:
-        //     String content of windows version
+        /// <summary>
+        /// Get windows version of current windows
+        /// </summary>
+        /// <returns>String content of windows version</returns>
         public static string GetWindowsVersion
         {
             get
